@@ -1,0 +1,11 @@
+namespace IXVEVO.UnifiedLogin.Utilities
+{
+    public enum FriendsTabEnums
+    {
+        /// <summary>
+        /// Friends is 0, the value of an unset tab.
+        /// </summary>
+        Friends,
+        Request
+    }
+}

@@ -1,0 +1,11 @@
+namespace IXVEVO.UnifiedLogin.Utilities
+{
+    public enum PrivacySettingTabEnums
+    {
+        /// <summary>
+        /// PrivacySettings is 0, the value of an unset tab.
+        /// </summary>
+        PrivacySettings,
+        NotificationSettings
+    }
+}

@@ -1,0 +1,26 @@
+using CommonServiceLocator;
+using IXVEVO.UnifiedLogin.Common;
+using IXVEVO.UnifiedLogin.Interfaces;
+using IXVEVO.UnifiedLogin.Injectors;
+
+using System.Windows;
+
+namespace IXVEVO.UnifiedLogin.Views
+{
+    /// <summary>
+    /// Interaction logic for GamerHandleField.xaml
+    /// </summary>
+    public partial class GamerHandleField
+    {
+        /// <summary>
+        /// The layout has the handle text box and three suggestion slots, with no code-behind
+        /// logic.
+        /// </summary>
+        public GamerHandleField()
+        {
+            InitializeComponent();
+        }
+
+
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using IXVEVO.UnifiedLogin.NativeProxies;
+
+namespace IXVEVO.UnifiedLogin.Views
+{
+    /// <summary>
+    /// Interaction logic for PrivacySettingsTabContentView.xaml
+    /// </summary>
+    public partial class PrivacySettingsTabContentView : UserControl
+    {
+        /// <summary>
+        /// Content view for PrivacySettingsContentRegion, reached by name through RequestNavigate
+        /// from PrivacySettingsModal.
+        /// </summary>
+        public PrivacySettingsTabContentView()
+        {
+            InitializeComponent();
+        }
+    }
+}
