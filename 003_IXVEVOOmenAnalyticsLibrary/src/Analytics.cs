@@ -17,7 +17,7 @@ namespace IXVEVO.Omen.AnalyticsLibrary
 
         private const string APP_NAME = "HPZLIGHTSPACE";
 
-        private static AnalyticsLibraryArgs _args = null;
+        private static AnalyticsLibraryArgs _args;
         /// <summary>
         /// Lazy so the provider, and with it the tracing setup, is only built on first use; Close
         /// relies on IsValueCreated to skip building it just to shut it down.
@@ -50,19 +50,22 @@ namespace IXVEVO.Omen.AnalyticsLibrary
         }
 
         /// <summary>
-        /// TrackException, TrackView and TrackEvent have empty bodies and record nothing.
+        /// TrackException, TrackView and TrackEvent hand on to the provider and do not wait for it.
         /// </summary>
         public static void TrackException(string exceptionMessage, bool isFatal = false)
         {
+            _analyticsLibrary.Value.TrackException(exceptionMessage, isFatal);
         }
 
         public static void TrackView(string eventId, string viewData)
         {
+            _analyticsLibrary.Value.TrackView(eventId, viewData);
         }
 
         public static void TrackEvent(string eventId, string category, string action, string label,
             long value, bool forceTrackingEventWhenLoading = false)
         {
+            _analyticsLibrary.Value.TrackEvent(eventId, category, action, label, value, forceTrackingEventWhenLoading);
         }
 
         /// <summary>

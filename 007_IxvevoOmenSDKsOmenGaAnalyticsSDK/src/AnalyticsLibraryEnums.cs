@@ -669,7 +669,39 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             LearnMoreMenuItemClicked,
 
-            UninstallConfirmationClicked
+            UninstallConfirmationClicked,
+
+            NA,
+
+            ChangeTrackGameOn,
+
+            ChangeTrackGameOff,
+
+            RewardJoinChallengeSuccessful,
+
+            RewardJoinChallengeUnsuccessful,
+
+            RewardShowAll,
+
+            RewardShowAllBack,
+
+            sign_in_success,
+
+            sign_up_success,
+
+            FriendSearch,
+
+            BlockFriendClick,
+
+            RemoveFriendClick,
+
+            AcceptFriendClick,
+
+            DeclineFriendClick,
+
+            SendFriendRequestClick,
+
+            FriendWidgetUnblockUser
 
         }
 
@@ -839,7 +871,19 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             screenshots,
 
-            Services_Gallery
+            Services_Gallery,
+
+            ON,
+
+            OFF,
+
+            GameStream,
+
+            all_others,
+
+            Success,
+
+            Error
 
         }
 

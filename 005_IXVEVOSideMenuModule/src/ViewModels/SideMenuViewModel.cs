@@ -85,11 +85,13 @@ namespace IXVEVO.SideMenuModule.ViewModels
         public void RefreshSideMenuButton()
         {
             // Clearing empties the collections the view is bound to. The new lists are then
-            // assigned without notification, so the bound view can end up showing nothing.
+            // announced, so the bound view takes them up.
             SideMenuTopButtonCollection.Clear();
             SideMenuBottomButtonCollection.Clear();
             SideMenuTopButtonCollection = GetSideMenuTopButtonCollection();
             SideMenuBottomButtonCollection = GetSideMenuBottomButtonCollection();
+            OnPropertyChanged(nameof(SideMenuTopButtonCollection));
+            OnPropertyChanged(nameof(SideMenuBottomButtonCollection));
         }
 
         private ObservableCollection<IMenuItem> GetSideMenuTopButtonCollection()

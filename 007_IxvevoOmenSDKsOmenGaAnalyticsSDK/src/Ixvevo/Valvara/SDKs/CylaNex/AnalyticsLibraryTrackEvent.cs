@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 
 
-namespace Ixvevo.Valvara.SDKs.CylaNex
+namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 {
     /// <summary>
     /// Wraps AnalyticsLibrary with one method per tracked user action. Each call makes a new Guid
@@ -1288,6 +1288,39 @@ namespace Ixvevo.Valvara.SDKs.CylaNex
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.Gallery, AnalyticsLibraryEnums.EventActionNames.Launch, "NA").ConfigureAwait(continueOnCapturedContext: false);
         }
         #endregion ImageGallery
+
+        #region UnifiedLogin
+        /// <summary>
+        /// A friends-widget action, such as a search or an accepted request, sent with the "NA" label.
+        /// </summary>
+        public async Task FriendEvent(AnalyticsLibraryEnums.EventActionNames action)
+        {
+            string eventId = Guid.NewGuid().ToString();
+            await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.Account, action, "NA").ConfigureAwait(continueOnCapturedContext: false);
+        }
+
+        /// <summary>
+        /// The label is the saved avatar's category and file name.
+        /// </summary>
+        public async Task EditAvatarSave(string avatarName)
+        {
+            string eventId = Guid.NewGuid().ToString();
+            await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.Account, AnalyticsLibraryEnums.EventActionNames.Save, avatarName).ConfigureAwait(continueOnCapturedContext: false);
+        }
+
+        public async Task EditAvatarClicked()
+        {
+            string eventId = Guid.NewGuid().ToString();
+            await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.Account, AnalyticsLibraryEnums.EventActionNames.EditProfile, "NA").ConfigureAwait(continueOnCapturedContext: false);
+        }
+
+        public async Task SetGamerHandleCancel()
+        {
+            string eventId = Guid.NewGuid().ToString();
+            await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.Account, AnalyticsLibraryEnums.EventActionNames.SetGamerHandle,
+                             AnalyticsLibraryEnums.EventActionNames.Cancel.ToString()).ConfigureAwait(continueOnCapturedContext: false);
+        }
+        #endregion UnifiedLogin
 
     }
 }
