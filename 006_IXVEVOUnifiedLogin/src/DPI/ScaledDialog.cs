@@ -80,9 +80,9 @@ namespace IXVEVO.UnifiedLogin.DPI
                 try
                 {
                     // The scale is copied only from a main window whose type name is exactly
-                    // MainWindowV2. A missing property makes the cast throw, and that is
+                    // MainWindow. A missing property makes the cast throw, and that is
                     // swallowed.
-                    if (mainWindow != null && mainWindow.GetType().Name.Equals("MainWindowV2"))
+                    if (mainWindow != null && mainWindow.GetType().Name.Equals("MainWindow"))
                     {
                         double scale = (double)GetPropertyValue(mainWindow, "WindowScale");
                         if (scale > 0)

@@ -11,6 +11,16 @@ namespace IXVEVO.UnifiedLogin.Events
         Pinned,
         Unpinned,
         Hidden,
-        Visible
+        Visible,
+        /// <summary>
+        /// Names the friends view models publish: open and closed are the widget's visibility,
+        /// pin and unpinned its pinned state, Expanded and Overlay the layout that follows from it.
+        /// </summary>
+        open = Visible,
+        closed = Hidden,
+        pin = Pinned,
+        unpinned = Unpinned,
+        Expanded = Visible + 1,
+        Overlay
     }
 }

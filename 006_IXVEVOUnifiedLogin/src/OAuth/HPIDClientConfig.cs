@@ -128,6 +128,27 @@ namespace IXVEVO.UnifiedLogin.OAuth
         #region BaseOAuthClient Overrides
         public override AccountInfo GetAccountInfo() => _accountInfo;
         /// <summary>
+        /// Exchanges a refresh token for a new token pair at the token endpoint. On success the
+        /// current account, if any, takes the new tokens.
+        /// </summary>
+        public override bool RefreshToken(string rtoken)
+        {
+            HttpRequestBuilder sessionManagementTokenUrl = HPIDRequestBuidler(settingsManager.SessionManagementTokenUrl);
+            string body = "grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(rtoken ?? "") + "&client_id=" + Uri.EscapeDataString(ClientID ?? "");
+            SessionMagrOAthResponse tokenResponse = HttpRequestHelper.PostData<SessionMagrOAthResponse>(sessionManagementTokenUrl, body, out HttpStatusCode responseCode);
+            if (responseCode != HttpStatusCode.OK || tokenResponse == null || string.IsNullOrEmpty(tokenResponse.access_token))
+            {
+                UNIFIEDEventSource.Log.Info($"HPID: Failed to refresh token. StatusCode: {responseCode}");
+                return false;
+            }
+            if (_accountInfo != null)
+            {
+                _accountInfo.Token = tokenResponse.access_token;
+                _accountInfo.RefreshToken = tokenResponse.refresh_token;
+            }
+            return true;
+        }
+        /// <summary>
         /// Authentication state is cleared first, so a failed exchange never leaves an earlier
         /// account or flag in place. The order is token exchange, then user info, then gamer handle
         /// and avatar. The last two reuse the bearer and refresh tokens from the first.

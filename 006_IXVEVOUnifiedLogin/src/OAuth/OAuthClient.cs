@@ -19,7 +19,6 @@ using Newtonsoft.Json.Serialization;
 using XamlAnimatedGif;
 using System.Windows.Media.Animation;
 using Prism;
-using OmenGAAnalyticsSDK;
 using System.Windows.Input;
 
 namespace IXVEVO.UnifiedLogin.OAuth

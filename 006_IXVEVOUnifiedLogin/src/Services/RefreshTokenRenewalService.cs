@@ -67,7 +67,21 @@ namespace IXVEVO.UnifiedLogin.Services
         /// </summary>
         private async Task CheckRefresh()
         {
+            // The auto-renew lock is held for the whole check and released on every exit,
+            // including the early return and an exception.
             HttpRequestHelper.AutoRenewLock();
+            try
+            {
+                await CheckRefreshLocked();
+            }
+            finally
+            {
+                HttpRequestHelper.AutoRenewRelease();
+            }
+        }
+
+        private async Task CheckRefreshLocked()
+        {
             await AppServiceHelper.InitAppServiceConnection(true);
 
             string token = await AppServiceHelper.GetLoginStatus();
@@ -100,7 +114,6 @@ namespace IXVEVO.UnifiedLogin.Services
             {
                 UNIFIEDEventSource.Log.Info("RefreshTokenRenewalService:checkRefresh: unknown issuer for token");
             }
-            HttpRequestHelper.AutoRenewRelease();
         }
         private void StartRefreshTimer(double interval)
         {

@@ -797,6 +797,19 @@ namespace IXVEVO.UnifiedLogin.Utilities
         }
 
         /// <summary>
+        /// Text that names no stack (empty, unknown, or a number outside the enum) gives Production
+        /// instead of the zero value TryParse leaves.
+        /// </summary>
+        internal static ServerStack ParseServerStack(string stack)
+        {
+            if (!Enum.TryParse(stack, out ServerStack serverStack) || !Enum.IsDefined(typeof(ServerStack), serverStack))
+            {
+                return ServerStack.Production;
+            }
+            return serverStack;
+        }
+
+        /// <summary>
         /// GetServerStackFromAppService is used for fetching the server stack from OCC.
         /// </summary>
         /// <returns>server stack</returns>
@@ -839,10 +852,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         var currStack = responseFromPC.Message["STACKSTATUS"] as string;
                         currStack = crypter.DecryptString(key, currStack);
                         UNIFIEDEventSource.Log.Info("GetServerStackFromAppService: Successful, currStack:" + currStack);
-                        // When the text does not parse, Enum.TryParse sets serverStack to the
-                        // enum's zero value through its out parameter. So for an unknown name the
-                        // result is that zero value, not the Production default set above.
-                        Enum.TryParse(currStack, out serverStack);
+                        serverStack = ParseServerStack(currStack);
                     }
                     else
                     {

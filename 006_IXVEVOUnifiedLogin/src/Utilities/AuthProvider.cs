@@ -5,7 +5,6 @@ using System.Security;
 using System.Threading;
 using IXVEVO.UnifiedLogin.OAuth.Utilities;
 using System.Threading.Tasks;
-using IXVEVO.UnifiedLogin.DPS;
 using Microsoft.IdentityModel.Tokens;
 
 namespace IXVEVO.UnifiedLogin.Utilities

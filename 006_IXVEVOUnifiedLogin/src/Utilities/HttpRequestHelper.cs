@@ -320,6 +320,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             CommonStore store = new CommonStore();
             Double refreshTimeRemaining = 0.0;
             bool semTaken = false;
+            bool autoRenewTaken = false;
             UNIFIEDEventSource.Log.Info("checkTokenAndRenew stack: " + (new System.Diagnostics.StackFrame(1, true)).GetMethod().Name);
 
             if (store.IsAutoRenewEnabled)
@@ -327,6 +328,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 // Lock order is autoRenewSem first, then _sem. Code that takes both must keep this
                 // order, or two callers can block each other.
                 AutoRenewLock();
+                autoRenewTaken = true;
             }
             try
             {
@@ -438,15 +440,14 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     _sem.Release();
                 }
                 UNIFIEDEventSource.Log.Info("checkTokenAndRenew: Semaphore Release");
+                // Released here, on every exit, exactly when it was taken above.
+                if (autoRenewTaken)
+                {
+                    AutoRenewRelease();
+                }
             }
 
 
-            // IsAutoRenewEnabled is read again here. The release only matches the earlier Wait if
-            // the setting did not change while this method ran.
-            if (store.IsAutoRenewEnabled)
-            {
-                AutoRenewRelease();
-            }
             UNIFIEDEventSource.Log.Info("<--checkTokenAndRenew: exit");
             return result;
         }

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using Prism.Services.Dialogs;
+using Popups = IXVEVO.UnifiedLogin.Views;
 using IXVEVO.UnifiedLogin.Constants;
 namespace IXVEVO.UnifiedLogin.Utilities
 {

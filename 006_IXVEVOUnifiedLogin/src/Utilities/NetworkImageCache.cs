@@ -29,7 +29,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             FileStream queuedFileStream = null;
 
             WebRequest myWebRequest = WebRequest.Create(requestUri);
-            myWebRequest.Timeout = 30;
+            myWebRequest.Timeout = 30 * 1000;
 
             try
             {
@@ -111,7 +111,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             localFile = new StringBuilder();
             localFile.Append(AppCacheDirectory + @"\" + fileName);
             WebRequest myWebRequest = WebRequest.Create(requestUri);
-            myWebRequest.Timeout = 30;
+            myWebRequest.Timeout = 30 * 1000;
 
             try
             {            

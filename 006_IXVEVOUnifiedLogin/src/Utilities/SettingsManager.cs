@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using IXVEVO.UnifiedLogin.OAuth;
-using OmenGAAnalyticsSDK;
 
 namespace IXVEVO.UnifiedLogin.Utilities
 {

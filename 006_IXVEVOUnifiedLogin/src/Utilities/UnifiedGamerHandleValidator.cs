@@ -1,4 +1,3 @@
-using IXVEVO.UnifiedLogin.DataModel;
 using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Data;

@@ -128,7 +128,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             {
                 // Process.Start with a URL opens the default browser. A failure is only logged,
                 // and the listener keeps running.
-                Process.Start(url);
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
             catch (Exception e)
             {
@@ -454,8 +454,9 @@ namespace IXVEVO.UnifiedLogin.Utilities
         }
 
         /// <summary>
-        /// Tries ports 9080 to 9084. A failed start that is only logged leaves foundPort false, and
-        /// the loop then tries the same port again.
+        /// Tries ports 9080 to 9084, each at most once, starting at localport. A failed start
+        /// leaves foundPort false and moves to the next port on a fresh listener; with all five
+        /// busy the method returns with foundPort still false.
         /// </summary>
         void startListener(int localport)
         {
@@ -463,17 +464,22 @@ namespace IXVEVO.UnifiedLogin.Utilities
             {
                 http = new HttpListener();
             }
+            port = localport;
             // foundPort is set only by a successful http.Start, and it is cleared again in
             // StopListening.
-            while (!foundPort && localport <= 9084)
+            for (int attempt = 0; !foundPort && attempt < 5; attempt++)
             {
 
                 try
                 {
                     if (!http.IsListening)
-                        StartListening(localport);
+                        StartListening(port);
                 }
-                catch (Exception)
+                catch (Exception e)
+                {
+                    UNIFIEDEventSource.Log.Error("Error adding HTTPListener prefix: " + e.Message);
+                }
+                if (!foundPort)
                 {
                     http = new HttpListener();
 
@@ -485,7 +491,6 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     }
                     else
                         port = 9080;
-                    StartListening(port);
                 }
             }
         }

@@ -1,4 +1,3 @@
-using OmenGAAnalyticsSDK;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;

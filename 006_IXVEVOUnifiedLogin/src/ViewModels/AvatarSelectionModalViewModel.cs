@@ -11,6 +11,7 @@ using Prism.Mvvm;
 using System.Windows.Media.Imaging;
 using System.IO;
 using IXVEVO.UnifiedLogin.OAuth;
+using ResultTokenClass = IXVEVO.UnifiedLogin.OAuth.SetUserInfoResponse;
 
 namespace IXVEVO.UnifiedLogin.ViewModels
 {
@@ -234,7 +235,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             AccountInfo accountInfo;
             accountInfo = await AppServiceHelper.GetAccountInfo();
 
-            int avatarId = Utilities.AvatarImageMetadataListUnifiedLogin.Instance.getAvatarIdFromAvatarName(SelectedAvatarName);
+            string avatarId = Utilities.AvatarImageMetadataListUnifiedLogin.Instance.getAvatarIdFromAvatarName(SelectedAvatarName);
 
             // Only the profile fields read back from the account are carried over. The other
             // fields are left empty, and the avatar id and name come from the current selection.

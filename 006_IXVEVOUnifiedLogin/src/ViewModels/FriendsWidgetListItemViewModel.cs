@@ -1,7 +1,6 @@
 using Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK;
 using IXVEVO.UnifiedLogin.Properties;
 using IXVEVO.UnifiedLogin.Utilities;
-using IXVEVO.UnifiedLogin.Utilities.Interfaces;
 using Microsoft.Practices.EnterpriseLibrary.SemanticLogging;
 using Prism.Commands;
 using Prism.Mvvm;
@@ -11,7 +10,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using static Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK.AnalyticsLibraryEnums;
-using static IXVEVO.UnifiedLogin.Utilities.FriendsListAnalyticsHelper;
 using static IXVEVO.UnifiedLogin.Utilities.FriendsWidgetHelper;
 
 namespace IXVEVO.UnifiedLogin.ViewModels

@@ -1,6 +1,5 @@
 using IXVEVO.UnifiedLogin.Events.Internal;
 using IXVEVO.UnifiedLogin.Utilities;
-using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
 using Prism.Mvvm;
 using System;

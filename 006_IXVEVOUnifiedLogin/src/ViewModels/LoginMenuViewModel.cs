@@ -3,7 +3,6 @@ using IXVEVO.UnifiedLogin.Events.Internal;
 using IXVEVO.UnifiedLogin.Properties;
 using IXVEVO.UnifiedLogin.Services;
 using IXVEVO.UnifiedLogin.Utilities;
-using OmenGAAnalyticsSDK;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;

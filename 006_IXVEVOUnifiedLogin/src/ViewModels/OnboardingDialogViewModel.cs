@@ -147,7 +147,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 
             // Set localized strings
             this.OnboardingDesc = Resources.SpectateGamerHandleDescText;
-            this.GamerHandlerLabel = "Resources.Account_Title_GamerHandle";
+            this.GamerHandlerLabel = Resources.Account_Title_GamerHandle;
             this.RequiredText = Resources.Text_Required;
             this.AvatarLabel = Resources.AvatarChooseTitle + " " + Resources.Text_Optional;
             this.SaveText = Resources.Text_Save.ToUpper();

@@ -55,10 +55,10 @@ namespace IXVEVO.UnifiedLogin.Views
             s.ContextMenu.Placement = System.Windows.Controls.Primitives.PlacementMode.Bottom;
             contextMenu.PlacementTarget = s;
 
-            // Scaling applies only when the main window's type is named MainWindowV2; a scale of
+            // Scaling applies only when the main window's type is named MainWindow; a scale of
             // zero or less leaves the menu unscaled.
             Window oMain = Application.Current.MainWindow;
-            if (oMain != null && oMain.GetType().Name.Equals("MainWindowV2"))
+            if (oMain != null && oMain.GetType().Name.Equals("MainWindow"))
             {
                 double scale = (double)GetPropertyValue(oMain, "WindowScale");
                 if (scale > 0.0)

@@ -1,7 +1,4 @@
 using CommonServiceLocator;
-using IXVEVO.UnifiedLogin.Common;
-using IXVEVO.UnifiedLogin.Interfaces;
-using IXVEVO.UnifiedLogin.Injectors;
 
 using System.Windows;
 

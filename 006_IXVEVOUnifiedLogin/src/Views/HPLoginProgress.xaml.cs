@@ -1,5 +1,4 @@
 using CommonServiceLocator;
-using IXVEVO.UnifiedLogin.Facades;
 using System;
 using System.Windows;
 using XamlAnimatedGif;

@@ -1,6 +1,5 @@
 using System.Windows;
 using IXVEVO.UnifiedLogin.ViewModels;
-using IXVEVO.UnifiedLogin.Facades;
 using CommonServiceLocator;
 
 namespace IXVEVO.UnifiedLogin.Views

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using IXVEVO.UnifiedLogin.ViewModels;
-using IXVEVO.UnifiedLogin.Helpers;
 using IXVEVO.UnifiedLogin.Properties;
 
 namespace IXVEVO.UnifiedLogin.Views

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace IXVEVO.UnifiedLogin.OAuth.Authentication
+namespace IXVEVO.UnifiedLogin.Utilities
 {
     public class AvatarImageMetadataListUnifiedLogin
     {

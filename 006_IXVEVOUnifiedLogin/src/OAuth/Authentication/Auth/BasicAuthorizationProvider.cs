@@ -1,6 +1,7 @@
 using System.Security;
 
 using IXVEVO.UnifiedLogin.OAuth.Utilities;
+using IXVEVO.UnifiedLogin.Utilities;
 
 namespace IXVEVO.UnifiedLogin.OAuth.Authentication.Auth
 {

@@ -1,0 +1,174 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using IXVEVO.UnifiedLogin.OAuth;
+using IXVEVO.UnifiedLogin.OAuth.Utilities;
+using IXVEVO.UnifiedLogin.Utilities;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Tests
+{
+    [TestClass]
+    public class CloudCallTests
+    {
+        private HttpListener _listener;
+        private HttpStatusCode _status;
+        private string _body;
+        private string _requestPath;
+
+        [TestInitialize]
+        public void StartListener()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string url = $"http://127.0.0.1:{port}";
+            _listener = new HttpListener();
+            _listener.Prefixes.Add(url + "/");
+            _listener.Start();
+            IXVEVO.UnifiedLogin.Properties.Settings.Default.HostUrl = url;
+            Task.Run(async () =>
+            {
+                while (_listener.IsListening)
+                {
+                    var context = await _listener.GetContextAsync();
+                    _requestPath = context.Request.Url.AbsolutePath;
+                    context.Response.StatusCode = (int)_status;
+                    byte[] bytes = Encoding.UTF8.GetBytes(_body);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            });
+        }
+
+        [TestCleanup]
+        public void StopListener()
+        {
+            _listener.Close();
+        }
+
+        private GamerHandleErrorResponse ValidateGamerHandle(HttpStatusCode status, string body, out HttpStatusCode responseCode)
+        {
+            _status = status;
+            _body = body;
+            var config = new HPIDClientConfig(ServerStack.Production, isTest: true);
+            var settings = new SettingsManager(ServerStack.Production);
+            HttpRequestBuilder request = config.HPIDRequestBuidler(settings.SessionManagementGamerHandleValidationUrl);
+            return HttpRequestHelper.PostData<GamerHandleErrorResponse>(request, "{\"gamerHandle\":\"player\"}", out responseCode);
+        }
+
+        [TestMethod]
+        public void SuccessBodyIsParsedIntoResponse()
+        {
+            var response = ValidateGamerHandle(HttpStatusCode.OK, "{\"errorCode\":\"0\",\"message\":\"ok\"}", out HttpStatusCode code);
+
+            Assert.AreEqual(HttpStatusCode.OK, code);
+            Assert.AreEqual("/gamestream/api/session/validateGamerHandle", _requestPath);
+            Assert.AreEqual("ok", response.Message);
+        }
+
+        [TestMethod]
+        public void BadRequestFromValidationIsParsedAsErrorPayload()
+        {
+            var response = ValidateGamerHandle(HttpStatusCode.BadRequest,
+                "{\"errorCode\":\"409\",\"message\":\"taken\",\"autoSuggestion\":[\"player1\",\"player2\"]}", out HttpStatusCode code);
+
+            Assert.AreEqual(HttpStatusCode.BadRequest, code);
+            Assert.AreEqual("409", response.ErrorCode);
+            CollectionAssert.AreEqual(new[] { "player1", "player2" }, response.AutoSuggestion);
+        }
+
+        [TestMethod]
+        public void OtherErrorStatusGivesDefault()
+        {
+            var response = ValidateGamerHandle(HttpStatusCode.InternalServerError, "{\"errorCode\":\"500\"}", out HttpStatusCode code);
+
+            Assert.AreEqual(HttpStatusCode.InternalServerError, code);
+            Assert.IsNull(response);
+        }
+    }
+
+    [TestClass]
+    public class TokenTests
+    {
+        private static string Jwt(string issuer, DateTime expiry)
+        {
+            string Encode(string json) => Convert.ToBase64String(Encoding.UTF8.GetBytes(json)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            long exp = new DateTimeOffset(expiry).ToUnixTimeSeconds();
+            return Encode("{\"alg\":\"none\",\"typ\":\"JWT\"}") + "." + Encode($"{{\"iss\":\"{issuer}\",\"exp\":{exp}}}") + ".";
+        }
+
+        [TestMethod]
+        public void IssuerAndExpiryAreReadAndExpiryIsJudged()
+        {
+            string issuer = "", expiry = "";
+            DateTime past = DateTime.UtcNow.AddHours(-1);
+
+            HttpRequestHelper.IdentifyIssuerAndExpiry(Jwt("issuer.example", past), ref issuer, ref expiry);
+
+            Assert.AreEqual("issuer.example", issuer);
+            Assert.AreEqual(new DateTimeOffset(past).ToUnixTimeSeconds().ToString(), expiry);
+            Assert.IsTrue(HttpRequestHelper.isTokenExpired(expiry));
+            Assert.IsFalse(HttpRequestHelper.isTokenExpired(new DateTimeOffset(DateTime.UtcNow.AddHours(1)).ToUnixTimeSeconds().ToString()));
+        }
+
+        [TestMethod]
+        public void ExpiredTokenOfAnotherIssuerIsLeftAlone()
+        {
+            string result = HttpRequestHelper.validateTokenAndRenew(Jwt("other.example", DateTime.UtcNow.AddHours(-1)), out string access, out string refresh);
+
+            Assert.AreEqual("notExpired", result);
+            Assert.AreEqual("", access);
+            Assert.AreEqual("", refresh);
+        }
+    }
+
+    [TestClass]
+    public class UnifiedLoginRuleTests
+    {
+        [TestMethod]
+        public void GamerHandleLengthIsValidated()
+        {
+            var validator = UnifiedAccountInfoValidator.Instance;
+
+            Assert.AreEqual(IXVEVO.UnifiedLogin.Properties.Resources.ErrorMessage_Max_Length,
+                validator.CheckFieldsValueIsValid(UnifiedAccountInfoFields.GamerHandle, new string('a', 21)));
+            Assert.AreEqual(string.Empty, validator.CheckFieldsValueIsValid(UnifiedAccountInfoFields.GamerHandle, "player"));
+        }
+
+        [TestMethod]
+        public void PersistedValueSurvivesNewInstance()
+        {
+            new PersistedStore().IsFriendWidgetPinned = true;
+            Assert.IsTrue(new PersistedStore().IsFriendWidgetPinned);
+            new PersistedStore().IsFriendWidgetPinned = false;
+            Assert.IsFalse(new PersistedStore().IsFriendWidgetPinned);
+            StringAssert.Contains(File.ReadAllText(Path.Combine(
+                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "persisted.data")), "False");
+        }
+
+        [TestMethod]
+        public void StackSelectsHosts()
+        {
+            var settings = IXVEVO.UnifiedLogin.Properties.Settings.Default;
+
+            Assert.AreEqual(settings.HostUrl, new SettingsManager(ServerStack.Production).HostUrl);
+            Assert.AreEqual(settings.LoginHostUrl, new SettingsManager(ServerStack.Production).LoginHostUrl);
+            Assert.AreEqual(settings.DevHostUrl, new SettingsManager(ServerStack.Staging).HostUrl);
+            Assert.AreEqual(settings.DevLoginHostUrl, new SettingsManager(ServerStack.Dev).LoginHostUrl);
+            Assert.AreEqual(ServerStack.Production, AppServiceHelper.ParseServerStack(""));
+            Assert.AreEqual(ServerStack.Staging, AppServiceHelper.ParseServerStack("Staging"));
+        }
+
+        [TestMethod]
+        public void AvatarCategoryMapsToItsText()
+        {
+            Assert.AreEqual("Battle Royale", AvatarFilterNameConverter.Convert("BattleRoyale"));
+            Assert.AreEqual("", AvatarFilterNameConverter.Convert("Unknown"));
+        }
+    }
+}
