@@ -172,3 +172,52 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    [TestClass]
+    public class UnifiedLoginSlipTests
+    {
+        [TestMethod]
+        public async Task AvatarDownloadWaitsForSlowServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var listener = new HttpListener();
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            _ = Task.Run(async () =>
+            {
+                var context = await listener.GetContextAsync();
+                await Task.Delay(300);
+                context.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                context.Response.Close();
+            });
+
+            Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage($"http://127.0.0.1:{port}/", Guid.NewGuid() + ".png"));
+        }
+
+        [TestMethod]
+        public async Task AutoRenewLockIsReleasedAfterFailedCheck()
+        {
+            new CommonStore().IsAutoRenewEnabled = true;
+            try
+            {
+                // Signed out, the renewal check returns early.
+                IXVEVO.UnifiedLogin.Services.RefreshTokenRenewalService.Instance.Start();
+                await Task.Delay(1000);
+                for (int i = 0; i < 2; i++)
+                {
+                    Task check = Task.Run(() => HttpRequestHelper.checkTokenAndRenew());
+                    Assert.AreSame(check, await Task.WhenAny(check, Task.Delay(10000)), "auto-renew lock still held");
+                }
+            }
+            finally
+            {
+                new CommonStore().IsAutoRenewEnabled = false;
+            }
+        }
+    }
+}
