@@ -24,6 +24,8 @@ using IXVEVO.Omen.AppService;
 using IXVEVO.SideMenuModule.Views;
 using HP.TutorialsModule.Views;
 using IXVEVO.UnifiedLogin.Utilities;
+using IXVEVO.UnifiedLogin.DPI;
+using CryptUtility = IXVEVO.Omen.AppService.CryptUtility;
 using Microsoft.Win32;
 using NLog;
 using static Aurora.Utils.Enums;
@@ -214,6 +216,7 @@ namespace ZLightSpace_ui.Views
             var tutorialWindow = new TutorialControl();
             tutorialWindow.Owner = Application.Current.MainWindow;
             tutorialWindow.ShowDialog();
+            AcceptTutorial();
         }
         public Aurora.Profiles.Application FocusedApplication
         {

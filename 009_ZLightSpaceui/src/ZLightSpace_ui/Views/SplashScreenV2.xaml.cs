@@ -7,6 +7,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using System.Threading;
 using Aurora.Utils;
+using IXVEVO.UnifiedLogin.DPI;
 
 namespace ZLightSpace_ui.Views
 {
