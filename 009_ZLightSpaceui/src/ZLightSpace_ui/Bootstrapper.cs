@@ -68,6 +68,12 @@ namespace ZLightSpace_ui
            }
        }
 
+       protected override IModuleCatalog CreateModuleCatalog()
+       {
+           // The unified-login module registers its dialogs and views before the shell is made.
+           return base.CreateModuleCatalog().AddModule(typeof(IXVEVO.UnifiedLogin.UnifiedLogin));
+       }
+
        protected override IContainer CreateContainer()
        {
            // Keep lets the first registration of a service win over later ones; tracked transients

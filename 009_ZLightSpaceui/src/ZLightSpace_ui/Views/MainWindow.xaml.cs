@@ -24,6 +24,8 @@ using IXVEVO.Omen.AppService;
 using IXVEVO.SideMenuModule.Views;
 using HP.TutorialsModule.Views;
 using IXVEVO.UnifiedLogin.Utilities;
+using IXVEVO.UnifiedLogin.ViewModels;
+using CommonServiceLocator;
 using IXVEVO.UnifiedLogin.DPI;
 using CryptUtility = IXVEVO.Omen.AppService.CryptUtility;
 using Microsoft.Win32;
@@ -35,7 +37,7 @@ namespace ZLightSpace_ui.Views
     /// <summary>
     /// Interaction logic for MainWindow.xaml
     /// </summary>
-    public partial class MainWindow : OmenDpiAwareWindow
+    public partial class MainWindow : OmenDpiAwareWindow, INotifyPropertyChanged
     {
 
         [DllImport("user32.dll", SetLastError = true)]
@@ -140,12 +142,16 @@ namespace ZLightSpace_ui.Views
 
             crypter = new CryptUtility();
             Global.MainGrid = mainGrid;
+            friendsIcon.DataContext = ServiceLocator.Current.GetInstance<FriendsIconViewModel>();
+            profileStatusContent.DataContext = ServiceLocator.Current.GetInstance<ProfileStatusViewModel>();
+            loginMenuContent.DataContext = ServiceLocator.Current.GetInstance<LoginMenuViewModel>();
 
             DataContext = this;
             FocusedApplication = Global.LightingStateManager.DesktopProfile;
             // Blocks the UI thread until the app service connection attempt finishes; the result
             // decides below which side-menu buttons are offered.
             var result = Task.Run(async () => { return await SetupAppService(); }).Result;
+            _ = InitializeAnalytics();
             this.SourceInitialized += MainWindow_SourceInitialized;
             this.ContentRendered += MainWindow_ContentRendered;
 
@@ -384,7 +390,7 @@ namespace ZLightSpace_ui.Views
                                 .Append(" RAM:")
                                 .AppendFormat(" Free={0}", availableCPU.ToString())
                                 .AppendFormat(" Total={0}", totalCPU.ToString())
-                                .AppendFormat(" Percent={0:##}%", percentUsed.ToString());
+                                .AppendFormat(" Percent={0:##}%", percentUsed);
                         }
                     }
                     catch (Exception ex)
