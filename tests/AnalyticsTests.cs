@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -22,15 +21,8 @@ namespace Tests
         [TestInitialize]
         public void StartListener()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string url = $"http://127.0.0.1:{port}/collect/";
-            _listener = new HttpListener();
-            _listener.Prefixes.Add(url);
-            _listener.Start();
-            Environment.SetEnvironmentVariable("ANALYTICS_COLLECT_URL", url);
+            _listener = Loopback.Listen(out string url);
+            Environment.SetEnvironmentVariable("ANALYTICS_COLLECT_URL", url + "collect");
             Task.Run(async () =>
             {
                 while (_listener.IsListening)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using IXVEVO.UnifiedLogin.OAuth;
@@ -22,15 +21,8 @@ namespace Tests
         [TestInitialize]
         public void StartListener()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string url = $"http://127.0.0.1:{port}";
-            _listener = new HttpListener();
-            _listener.Prefixes.Add(url + "/");
-            _listener.Start();
-            IXVEVO.UnifiedLogin.Properties.Settings.Default.HostUrl = url;
+            _listener = Loopback.Listen(out string url);
+            IXVEVO.UnifiedLogin.Properties.Settings.Default.HostUrl = url.TrimEnd('/');
             Task.Run(async () =>
             {
                 while (_listener.IsListening)
@@ -181,13 +173,7 @@ namespace Tests
         [TestMethod]
         public async Task AvatarDownloadWaitsForSlowServer()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using var listener = new HttpListener();
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            listener.Start();
+            using var listener = Loopback.Listen(out string url);
             _ = Task.Run(async () =>
             {
                 var context = await listener.GetContextAsync();
@@ -196,7 +182,7 @@ namespace Tests
                 context.Response.Close();
             });
 
-            Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage($"http://127.0.0.1:{port}/", Guid.NewGuid() + ".png"));
+            Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage(url, Guid.NewGuid() + ".png"));
         }
 
         [TestMethod]
