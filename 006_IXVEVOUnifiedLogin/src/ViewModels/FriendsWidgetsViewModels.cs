@@ -367,7 +367,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         /// Loads friends first so that the blocked-user list is filled, then wraps each blocked
         /// user as a list item.
         /// </summary>
-        private PrivacySettingsTabContentViewModel()
+        public PrivacySettingsTabContentViewModel()
         {
             this.AwarenessCommand = new DelegateCommand<StateArgs>(this.AwarenessExecute);
             UnblockUserCommand = new DelegateCommand(UnblockUserExecute);

@@ -150,7 +150,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 			}
 		}
 
-		internal GamerHandleFieldViewModel(IEventAggregator eventAggregator, IDialogService dialogService)
+		public GamerHandleFieldViewModel(IEventAggregator eventAggregator, IDialogService dialogService)
 		{
 			_dialogService = dialogService;
 			_eventAggregator = eventAggregator;

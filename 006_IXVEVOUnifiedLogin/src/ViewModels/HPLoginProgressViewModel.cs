@@ -11,7 +11,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 	{
 		public string ProgressPrompt { get; }
 
-		internal HPLoginProgressViewModel()
+		public HPLoginProgressViewModel()
 		{
 			ProgressPrompt = Resources.LoginProgressPrompt;
 		}
@@ -29,7 +29,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 		public string Transition_TryAgain { get;  }
 		private string _previouslySelectedLoginOption;
 
-		internal HPLoginTransitionViewModel(IEventAggregator eventAggregator)
+		public HPLoginTransitionViewModel(IEventAggregator eventAggregator)
 		{
 			_eventAggregator = eventAggregator;
 			TransitionPrompt = Resources.LoginTransitionPrompt;

@@ -10,7 +10,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 		private static CommonStore store = new CommonStore();
 		public string LoginBenefitsText { get; }
 
-		internal LoginBenefitsViewModel()
+		public LoginBenefitsViewModel()
 		{
 			// The text is chosen once at construction, so a later change to the rewards setting
 			// does not update it.

@@ -122,6 +122,15 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         #region Constructor
 
         /// <summary>
+        /// For LoginControl's XAML, which builds this view model without arguments: the aggregator
+        /// is the application's, from the service locator.
+        /// </summary>
+        public LoginControlViewModel()
+            : this(CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>())
+        {
+        }
+
+        /// <summary>
         /// Each subscription is preceded by an Unsubscribe of the same handler so that a second
         /// construction or resubscribe never leaves the handler registered twice on the shared
         /// aggregator.

@@ -31,7 +31,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         public string CloseText { get; }
         public DelegateCommand CloseModal { get; set; }
 
-        private LoginErrorViewModel(IEventAggregator eventAggregator)
+        public LoginErrorViewModel(IEventAggregator eventAggregator)
         {
             this._eventAggregator = eventAggregator;
             ErrorText = HPLoginDataCache.Instance.Code;

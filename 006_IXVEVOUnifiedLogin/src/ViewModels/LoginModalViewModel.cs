@@ -48,7 +48,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         }
 
         private CommonStore store = new CommonStore();
-        internal LoginModalViewModel(IEventAggregator eventAggregator, IDialogService dialogService)
+        public LoginModalViewModel(IEventAggregator eventAggregator, IDialogService dialogService)
         {
             this._eventAggregator = eventAggregator;
             this._dialogService = dialogService;

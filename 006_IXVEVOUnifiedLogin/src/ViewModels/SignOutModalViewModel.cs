@@ -23,7 +23,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         public string SignOut_prompt_2 { get; }
         public DelegateCommand CloseModal { get; set; }
         public DelegateCommand LogoutCommand { get; set; }
-        internal SignOutModalViewModel(IEventAggregator eventAggregator, IDialogService dialogService)
+        public SignOutModalViewModel(IEventAggregator eventAggregator, IDialogService dialogService)
         {
             this._eventAggregator = eventAggregator;
             BTN_Cancel = Resources.Text_Cancel.ToUpper();

@@ -17,6 +17,9 @@ namespace IXVEVO.UnifiedLogin.Views
             // _vm is still null here, so this clears DataContext until the binding sets it and the
             // change handler stores it.
             this.DataContext = _vm;
+            // The region creates this view; its view model is found by name and built by the
+            // container.
+            Prism.Mvvm.ViewModelLocator.SetAutoWireViewModel(this, true);
         }
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -19,6 +19,9 @@ namespace IXVEVO.UnifiedLogin.Views
             // DataContext is assigned while _vm is still null; _vm is only filled later when
             // DataContextChanged fires.
             this.DataContext = _vm;
+            // The region creates this view; its view model is found by name and built by the
+            // container.
+            Prism.Mvvm.ViewModelLocator.SetAutoWireViewModel(this, true);
         }
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)

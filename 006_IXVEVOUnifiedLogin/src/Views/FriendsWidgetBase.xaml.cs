@@ -33,6 +33,8 @@ namespace IXVEVO.UnifiedLogin.Views
                 RegionManager.SetRegionName(FriendsWidgetMainContent, "FriendsWidgetMainContent");
                 RegionManager.SetRegionManager(FriendsWidgetMainContent, regionManager);
             }
+            // No behaviours library binds the load command in XAML.
+            Loaded += (sender, e) => (DataContext as ViewModels.FriendsWidgetBaseViewModel)?.LoadedCommand.Execute();
         }
     }
 }

@@ -29,7 +29,17 @@ namespace IXVEVO.UnifiedLogin.Views
         public FriendsWidgetListItem()
         {
             InitializeComponent();
+            // No behaviours library binds mouse events to commands in XAML. Hovering the row shows
+            // its buttons; hovering a button shows its text.
+            MenuItemTopGrid.MouseEnter += (sender, e) => ViewModel?.BackgroundColorChangeGainFocusCommand.Execute();
+            MenuItemTopGrid.MouseLeave += (sender, e) => ViewModel?.BackgroundColorChangeLostFocusCommand.Execute();
+            SecondaryButton.MouseEnter += (sender, e) => ViewModel?.EnterSecondaryButtonCommand.Execute();
+            SecondaryButton.MouseLeave += (sender, e) => ViewModel?.LeaveSecondaryButtonCommand.Execute();
+            AcceptButton.MouseEnter += (sender, e) => ViewModel?.EnterAddFriendCommand.Execute();
+            AcceptButton.MouseLeave += (sender, e) => ViewModel?.LeaveAddFriendCommand.Execute();
         }
+
+        private FriendsWidgetListItemViewModel ViewModel => DataContext as FriendsWidgetListItemViewModel;
 
         /// <summary>
         /// Opens the entry's overflow menu below its image, shows the pressed icon and darkens the
@@ -50,6 +60,8 @@ namespace IXVEVO.UnifiedLogin.Views
 
             overflowImage.Source = new BitmapImage(new Uri("pack://application:,,,/IXVEVO.UnifiedLogin;component/Images/friends-widget-overflow-menu-pressed.png"));
             topGrid.Background = (SolidColorBrush)(new BrushConverter().ConvertFrom("#3c3c3c"));
+            // Keeps the row's hover look while the menu is open.
+            ViewModel?.PressedOverflowMenuCommand.Execute();
 
             s.ContextMenu.IsEnabled = true;
             s.ContextMenu.Placement = System.Windows.Controls.Primitives.PlacementMode.Bottom;

@@ -16,6 +16,8 @@ namespace IXVEVO.UnifiedLogin.Views
         public GamerHandleField()
         {
             InitializeComponent();
+            // No behaviours library binds the unload command in XAML.
+            Unloaded += (sender, e) => (DataContext as ViewModels.GamerHandleFieldViewModel)?.GamerHandleUnloaded.Execute();
         }
 
 

@@ -16,6 +16,10 @@ namespace IXVEVO.UnifiedLogin.Views
             // while the XAML loads can find them.
             LocalizationUtility.LoadLocalizedResourceDictionary();
             InitializeComponent();
+            // The view model's load and unload commands follow the dialog's; no behaviours library
+            // binds them in XAML.
+            Loaded += (sender, e) => (DataContext as LoginDialogControlViewModel)?.LoadedCommand.Execute();
+            Unloaded += (sender, e) => (DataContext as LoginDialogControlViewModel)?.UnloadedCommand.Execute();
         }
 
         private void PrimeLoginBorder_Loaded(object sender, RoutedEventArgs e)

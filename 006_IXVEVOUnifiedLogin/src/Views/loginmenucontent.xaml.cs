@@ -15,6 +15,11 @@ namespace IXVEVO.UnifiedLogin.Views
         public LoginMenuContent()
         {
             InitializeComponent();
+            // No behaviours library binds these commands in XAML: the view model's load and unload
+            // commands follow the control's, and the menu closes when the pointer leaves it.
+            Loaded += (sender, e) => _vm?.LoadedCommand.Execute();
+            Unloaded += (sender, e) => _vm?.UnloadedCommand.Execute();
+            UserMenu.MouseLeave += (sender, e) => _vm?.DismissMenuCommand.Execute();
         }
 
         //Hides the welcome animation.

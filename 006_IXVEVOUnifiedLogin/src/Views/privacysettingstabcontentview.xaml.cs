@@ -15,6 +15,9 @@ namespace IXVEVO.UnifiedLogin.Views
         public PrivacySettingsTabContentView()
         {
             InitializeComponent();
+            // The toggle reports its change as an event; no behaviours library binds it to the
+            // command in XAML.
+            PrivacyToggle.StateChanged += (sender, e) => (DataContext as ViewModels.PrivacySettingsTabContentViewModel)?.AwarenessCommand.Execute((StateArgs)e);
         }
     }
 }

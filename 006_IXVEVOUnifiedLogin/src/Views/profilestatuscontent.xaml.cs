@@ -15,6 +15,8 @@ namespace IXVEVO.UnifiedLogin.Views
         public ProfileStatusContent()
         {
             InitializeComponent();
+            // No behaviours library binds the load command in XAML.
+            Loaded += (sender, e) => _vm?.LoadedCommand.Execute();
         }
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
