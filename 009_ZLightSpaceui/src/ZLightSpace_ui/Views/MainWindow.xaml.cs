@@ -27,6 +27,8 @@ using IXVEVO.UnifiedLogin.Utilities;
 using IXVEVO.UnifiedLogin.ViewModels;
 using CommonServiceLocator;
 using IXVEVO.UnifiedLogin.DPI;
+using IXVEVO.UnifiedLogin.Events;
+using Prism.Events;
 using CryptUtility = IXVEVO.Omen.AppService.CryptUtility;
 using Microsoft.Win32;
 using NLog;
@@ -145,6 +147,9 @@ namespace ZLightSpace_ui.Views
             friendsIcon.DataContext = ServiceLocator.Current.GetInstance<FriendsIconViewModel>();
             profileStatusContent.DataContext = ServiceLocator.Current.GetInstance<ProfileStatusViewModel>();
             loginMenuContent.DataContext = ServiceLocator.Current.GetInstance<LoginMenuViewModel>();
+            IEventAggregator eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
+            eventAggregator.GetEvent<FriendsStateChange>().Subscribe(FriendsStateChanged);
+            eventAggregator.GetEvent<UnifiedLaunchAccountManagementEvent>().Subscribe(LaunchAccountManagement);
 
             DataContext = this;
             FocusedApplication = Global.LightingStateManager.DesktopProfile;
@@ -152,6 +157,7 @@ namespace ZLightSpace_ui.Views
             // decides below which side-menu buttons are offered.
             var result = Task.Run(async () => { return await SetupAppService(); }).Result;
             _ = InitializeAnalytics();
+            this.Closed += MainWindow_Closed;
             this.SourceInitialized += MainWindow_SourceInitialized;
             this.ContentRendered += MainWindow_ContentRendered;
 
@@ -320,6 +326,30 @@ namespace ZLightSpace_ui.Views
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The friends icon opens and closes the hosted friends widget.
+        /// </summary>
+        private void FriendsStateChanged(FriendsState state)
+        {
+            if (state == FriendsState.open)
+                friendsWidget.Visibility = Visibility.Visible;
+            else if (state == FriendsState.closed)
+                friendsWidget.Visibility = Visibility.Collapsed;
+        }
+
+        private void LaunchAccountManagement()
+        {
+            Windows.System.Launcher.LaunchUriAsync(new Uri("omencommandcenter://account"));
+        }
+
+        /// <summary>
+        /// Sends the analytics hits still queued; the close runs off the UI thread's context.
+        /// </summary>
+        private void MainWindow_Closed(object sender, EventArgs e)
+        {
+            Task.Run(() => Analytics.Close()).Wait();
         }
 
         private void MainWindow_ContentRendered(object sender, EventArgs e)

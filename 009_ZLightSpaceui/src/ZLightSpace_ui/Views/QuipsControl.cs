@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;
@@ -24,6 +25,18 @@ namespace ZLightSpace_ui.Views
 
         private void LoadQuips()
         {
+            // One quip a line, in the text file named after resName among the program's assets.
+            _quips.Clear();
+            StreamResourceInfo info = Application.GetResourceStream(new Uri("ZLightSpace_ui/Assets/" + resName + ".txt", UriKind.Relative));
+            using (var reader = new StreamReader(info.Stream))
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    if (line.Length > 0)
+                        _quips.Add(line);
+                }
+            }
         }
         
         public bool Quiping

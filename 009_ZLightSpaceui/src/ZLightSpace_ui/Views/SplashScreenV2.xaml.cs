@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
+using System.Windows.Threading;
 using System.Threading;
 using Aurora.Utils;
 using IXVEVO.UnifiedLogin.DPI;
@@ -88,8 +89,21 @@ namespace ZLightSpace_ui.Views
             // Does nothing while a splash instance is held.
             if (_singleInstance == null)
             {
-                _singleInstance = new SplashScreenV2();
-                _singleInstance.Show();
+                // The splash runs its own dispatcher, so it paints while the caller's thread is
+                // busy; that dispatcher ends when the splash closes.
+                _waitForCreation = new ManualResetEvent(false);
+                _singleInstanceThread = new Thread(() =>
+                {
+                    _singleInstance = new SplashScreenV2();
+                    _singleInstance.Closed += (sender, e) => Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
+                    _singleInstance.Show();
+                    _waitForCreation.Set();
+                    Dispatcher.Run();
+                });
+                _singleInstanceThread.SetApartmentState(ApartmentState.STA);
+                _singleInstanceThread.IsBackground = true;
+                _singleInstanceThread.Start();
+                _waitForCreation.WaitOne();
             }
         }
 
