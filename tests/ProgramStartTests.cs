@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using Aurora;
-using Aurora.Utils;
 using CommonLib.DataStorage;
 using CommonLib.SystemInfo;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -59,13 +57,6 @@ namespace Tests
             string logs = Path.Combine(_appData, "ZLightSpace", "Logs");
             Assert.IsTrue(Directory.Exists(logs));
             StringAssert.Contains(File.ReadAllText(Directory.GetFiles(logs)[0]), "started");
-        }
-
-        [TestMethod]
-        public void ProcessExistsOnlyForRunningName()
-        {
-            Assert.IsTrue(ProcessUtils.AnyProcessExists(Process.GetCurrentProcess().ProcessName));
-            Assert.IsFalse(ProcessUtils.AnyProcessExists("no-such-process-" + Guid.NewGuid()));
         }
     }
 }

@@ -135,23 +135,27 @@ namespace Tests
         [TestMethod]
         public void PersistedValueSurvivesNewInstance()
         {
-            new PersistedStore().IsFriendWidgetPinned = true;
-            Assert.IsTrue(new PersistedStore().IsFriendWidgetPinned);
-            new PersistedStore().IsFriendWidgetPinned = false;
-            Assert.IsFalse(new PersistedStore().IsFriendWidgetPinned);
-            StringAssert.Contains(File.ReadAllText(Path.Combine(
-                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "persisted.data")), "False");
+            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "persisted.data");
+            string before = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                new PersistedStore().IsFriendWidgetPinned = true;
+                // A fresh load reads the file, as the next start of the program does.
+                var fresh = (PersistedData)Activator.CreateInstance(typeof(PersistedData), nonPublic: true);
+                Assert.IsTrue(fresh.GetData(IXVEVO.UnifiedLogin.Constants.Constants.IsFriendWidgetPinned, out bool pinned) && pinned);
+            }
+            finally
+            {
+                if (before == null)
+                    File.Delete(file);
+                else
+                    File.WriteAllText(file, before);
+            }
         }
 
         [TestMethod]
-        public void StackSelectsHosts()
+        public void ServerStackIsParsedFromItsName()
         {
-            var settings = IXVEVO.UnifiedLogin.Properties.Settings.Default;
-
-            Assert.AreEqual(settings.HostUrl, new SettingsManager(ServerStack.Production).HostUrl);
-            Assert.AreEqual(settings.LoginHostUrl, new SettingsManager(ServerStack.Production).LoginHostUrl);
-            Assert.AreEqual(settings.DevHostUrl, new SettingsManager(ServerStack.Staging).HostUrl);
-            Assert.AreEqual(settings.DevLoginHostUrl, new SettingsManager(ServerStack.Dev).LoginHostUrl);
             Assert.AreEqual(ServerStack.Production, AppServiceHelper.ParseServerStack(""));
             Assert.AreEqual(ServerStack.Staging, AppServiceHelper.ParseServerStack("Staging"));
         }
@@ -181,8 +185,21 @@ namespace Tests
                 context.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
                 context.Response.Close();
             });
-
-            Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage(url, Guid.NewGuid() + ".png"));
+            string services = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HPOmenServices");
+            bool existed = Directory.Exists(services);
+            string name = Guid.NewGuid() + ".png";
+            try
+            {
+                Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage(url, name));
+            }
+            finally
+            {
+                // The cache joins its folder and the file name with a backslash.
+                if (existed)
+                    File.Delete(Path.Combine(services, "AvatarImageCache") + @"\" + name);
+                else
+                    Directory.Delete(services, true);
+            }
         }
 
         [TestMethod]

@@ -8,7 +8,7 @@ using System.Runtime.ExceptionServices;
 
 namespace DryIoc
 {
-    public interface IContainer : IDisposable
+    public interface IContainer
     {
         Rules Rules { get; }
 
@@ -40,13 +40,6 @@ namespace DryIoc
         }
     }
 
-    public class ContainerException : InvalidOperationException
-    {
-        public ContainerException(string message) : base(message)
-        {
-        }
-    }
-
     public class Container : IContainer
     {
         private sealed class Registration
@@ -57,11 +50,6 @@ namespace DryIoc
 
         private readonly object _sync = new object();
         private readonly Dictionary<(Type, object), Registration> _registrations = new Dictionary<(Type, object), Registration>();
-        private readonly List<IDisposable> _trackedDisposables = new List<IDisposable>();
-
-        public Container() : this(Rules.Default)
-        {
-        }
 
         public Container(Rules rules)
         {
@@ -74,7 +62,7 @@ namespace DryIoc
         {
             if (!serviceType.IsAssignableFrom(implementationType) || !IsConcrete(implementationType))
             {
-                throw new ContainerException($"{implementationType} is not a concrete implementation of {serviceType}.");
+                throw new InvalidOperationException($"{implementationType} is not a concrete implementation of {serviceType}.");
             }
             Add(serviceType, serviceKey, new Registration { ImplementationType = implementationType });
         }
@@ -83,7 +71,7 @@ namespace DryIoc
         {
             if (instance != null && !serviceType.IsInstanceOfType(instance))
             {
-                throw new ContainerException($"The instance is not of type {serviceType}.");
+                throw new InvalidOperationException($"The instance is not of type {serviceType}.");
             }
             Add(serviceType, serviceKey, new Registration { Instance = instance });
         }
@@ -112,24 +100,7 @@ namespace DryIoc
                 return Create(serviceType);
             }
             string key = serviceKey == null ? string.Empty : $" with key '{serviceKey}'";
-            throw new ContainerException($"Unable to resolve {serviceType}{key}: it is not registered.");
-        }
-
-        /// <summary>
-        /// Disposes the disposable objects the container built, the last built first.
-        /// </summary>
-        public void Dispose()
-        {
-            IDisposable[] tracked;
-            lock (_sync)
-            {
-                tracked = _trackedDisposables.ToArray();
-                _trackedDisposables.Clear();
-            }
-            for (int i = tracked.Length - 1; i >= 0; i--)
-            {
-                tracked[i].Dispose();
-            }
+            throw new InvalidOperationException($"Unable to resolve {serviceType}{key}: it is not registered.");
         }
 
         private void Add(Type serviceType, object serviceKey, Registration registration)
@@ -156,31 +127,21 @@ namespace DryIoc
                 .FirstOrDefault(c => c.GetParameters().All(CanSupply));
             if (constructor == null)
             {
-                throw new ContainerException($"Unable to build {implementationType}: no public constructor has parameters the container can supply.");
+                throw new InvalidOperationException($"Unable to build {implementationType}: no public constructor has parameters the container can supply.");
             }
 
             object[] arguments = constructor.GetParameters()
                 .Select(p => IsRegistered(p.ParameterType) || CanBuild(p.ParameterType) ? Resolve(p.ParameterType) : p.DefaultValue)
                 .ToArray();
-            object created;
             try
             {
-                created = constructor.Invoke(arguments);
+                return constructor.Invoke(arguments);
             }
             catch (TargetInvocationException e) when (e.InnerException != null)
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
-
-            if (Rules.TrackingDisposableTransients && created is IDisposable disposable)
-            {
-                lock (_sync)
-                {
-                    _trackedDisposables.Add(disposable);
-                }
-            }
-            return created;
         }
 
         private bool CanSupply(ParameterInfo parameter)

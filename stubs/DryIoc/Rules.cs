@@ -1,4 +1,4 @@
-// Stand-in for DryIoc's container rules: the three rules the program turns on, and what a second
+// Stand-in for DryIoc's container rules: the rules the program turns on, and what a second
 // registration of the same service does.
 namespace DryIoc
 {
@@ -20,13 +20,12 @@ namespace DryIoc
     /// </summary>
     public sealed class Rules
     {
-        public static readonly Rules Default = new Rules(false, IfAlreadyRegistered.Replace, false);
+        public static readonly Rules Default = new Rules(false, IfAlreadyRegistered.Replace);
 
-        private Rules(bool autoConcreteTypeResolution, IfAlreadyRegistered defaultIfAlreadyRegistered, bool trackingDisposableTransients)
+        private Rules(bool autoConcreteTypeResolution, IfAlreadyRegistered defaultIfAlreadyRegistered)
         {
             AutoConcreteTypeResolution = autoConcreteTypeResolution;
             DefaultIfAlreadyRegistered = defaultIfAlreadyRegistered;
-            TrackingDisposableTransients = trackingDisposableTransients;
         }
 
         /// <summary>
@@ -36,24 +35,22 @@ namespace DryIoc
 
         public IfAlreadyRegistered DefaultIfAlreadyRegistered { get; }
 
-        /// <summary>
-        /// Disposable objects the container builds are kept and disposed with the container.
-        /// </summary>
-        public bool TrackingDisposableTransients { get; }
-
         public Rules WithAutoConcreteTypeResolution()
         {
-            return new Rules(true, DefaultIfAlreadyRegistered, TrackingDisposableTransients);
+            return new Rules(true, DefaultIfAlreadyRegistered);
         }
 
         public Rules WithDefaultIfAlreadyRegistered(IfAlreadyRegistered ifAlreadyRegistered)
         {
-            return new Rules(AutoConcreteTypeResolution, ifAlreadyRegistered, TrackingDisposableTransients);
+            return new Rules(AutoConcreteTypeResolution, ifAlreadyRegistered);
         }
 
+        /// <summary>
+        /// Accepted and changes nothing: nothing disposes the container, so it keeps no objects.
+        /// </summary>
         public Rules WithTrackingDisposableTransients()
         {
-            return new Rules(AutoConcreteTypeResolution, DefaultIfAlreadyRegistered, true);
+            return this;
         }
     }
 }

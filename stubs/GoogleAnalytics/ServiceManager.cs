@@ -37,8 +37,6 @@ namespace GoogleAnalytics
         private Timer _timer;
         private bool _suspended;
 
-        public event EventHandler<HitSentEventArgs> HitSent;
-
         public event EventHandler<HitFailedEventArgs> HitFailed;
 
         public event EventHandler<HitMalformedEventArgs> HitMalformed;
@@ -170,15 +168,11 @@ namespace GoogleAnalytics
             raisingHitEvent = true;
             try
             {
-                if (error == null && status >= 200 && status < 300)
-                {
-                    this.HitSent?.Invoke(this, new HitSentEventArgs(hit));
-                }
-                else if (error == null && status >= 400 && status < 500)
+                if (error == null && status >= 400 && status < 500)
                 {
                     this.HitMalformed?.Invoke(this, new HitMalformedEventArgs(hit, status));
                 }
-                else
+                else if (error != null || status < 200 || status >= 300)
                 {
                     this.HitFailed?.Invoke(this, new HitFailedEventArgs(hit, error ?? new HttpRequestException("Collect answered with status " + status)));
                 }
@@ -200,11 +194,11 @@ namespace GoogleAnalytics
         public IDictionary<string, string> Data { get; }
     }
 
+    /// <summary>
+    /// Named by a handler in 007 that nothing subscribes; no event carries it.
+    /// </summary>
     public sealed class HitSentEventArgs : EventArgs
     {
-        internal HitSentEventArgs(Hit hit) => this.Hit = hit;
-
-        public Hit Hit { get; }
     }
 
     public sealed class HitFailedEventArgs : EventArgs

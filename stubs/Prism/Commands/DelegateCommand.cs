@@ -49,11 +49,6 @@ namespace Prism.Commands
             _executeMethod();
         }
 
-        public bool CanExecute()
-        {
-            return _canExecuteMethod();
-        }
-
         protected override void InvokeExecute(object parameter)
         {
             Execute();
@@ -61,34 +56,22 @@ namespace Prism.Commands
 
         protected override bool InvokeCanExecute(object parameter)
         {
-            return CanExecute();
+            return _canExecuteMethod();
         }
     }
 
     public class DelegateCommand<T> : DelegateCommandBase
     {
         private readonly Action<T> _executeMethod;
-        private readonly Func<T, bool> _canExecuteMethod;
 
         public DelegateCommand(Action<T> executeMethod)
-            : this(executeMethod, _ => true)
-        {
-        }
-
-        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod)
         {
             _executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
-            _canExecuteMethod = canExecuteMethod ?? throw new ArgumentNullException(nameof(canExecuteMethod));
         }
 
         public void Execute(T parameter)
         {
             _executeMethod(parameter);
-        }
-
-        public bool CanExecute(T parameter)
-        {
-            return _canExecuteMethod(parameter);
         }
 
         protected override void InvokeExecute(object parameter)
@@ -98,7 +81,7 @@ namespace Prism.Commands
 
         protected override bool InvokeCanExecute(object parameter)
         {
-            return CanExecute(parameter == null ? default : (T)parameter);
+            return true;
         }
     }
 }

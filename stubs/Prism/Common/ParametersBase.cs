@@ -7,30 +7,11 @@ using System.ComponentModel;
 namespace Prism.Common
 {
     /// <summary>
-    /// Ordered key/value pairs; a query string such as "?a=1&amp;b=2" fills it too.
+    /// Ordered key/value pairs; enumerable, so a collection initializer can fill it.
     /// </summary>
     public abstract class ParametersBase : IEnumerable<KeyValuePair<string, object>>
     {
         private readonly List<KeyValuePair<string, object>> _entries = new List<KeyValuePair<string, object>>();
-
-        protected ParametersBase()
-        {
-        }
-
-        protected ParametersBase(string query)
-        {
-            if (string.IsNullOrWhiteSpace(query))
-            {
-                return;
-            }
-            foreach (string pair in query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))
-            {
-                int equals = pair.IndexOf('=');
-                string key = Uri.UnescapeDataString(equals < 0 ? pair : pair.Substring(0, equals));
-                string value = equals < 0 ? string.Empty : Uri.UnescapeDataString(pair.Substring(equals + 1));
-                Add(key, value);
-            }
-        }
 
         public void Add(string key, object value)
         {

@@ -56,32 +56,26 @@ namespace Prism.DryIoc
     /// </summary>
     public class DryIocContainerExtension : IContainerProvider, IContainerRegistry
     {
+        private readonly IContainer _container;
+
         public DryIocContainerExtension(IContainer container)
         {
-            Instance = container;
+            _container = container;
         }
-
-        public IContainer Instance { get; }
 
         public object Resolve(Type type)
         {
-            return Instance.Resolve(type);
+            return _container.Resolve(type);
         }
 
         public object Resolve(Type type, string name)
         {
-            return Instance.Resolve(type, name);
-        }
-
-        public IContainerRegistry Register(Type from, Type to)
-        {
-            Instance.Register(from, to);
-            return this;
+            return _container.Resolve(type, name);
         }
 
         public IContainerRegistry Register(Type from, Type to, string name)
         {
-            Instance.Register(from, to, name);
+            _container.Register(from, to, name);
             return this;
         }
     }
@@ -118,8 +112,6 @@ namespace Prism.DryIoc
 
         protected IModuleCatalog ModuleCatalog { get; private set; }
 
-        protected DependencyObject Shell { get; private set; }
-
         /// <summary>
         /// Runs on the UI thread, from the application's startup.
         /// </summary>
@@ -132,12 +124,12 @@ namespace Prism.DryIoc
             ConfigureServiceLocator();
             InitializeModules();
 
-            Shell = CreateShell();
-            if (Shell != null)
+            DependencyObject shell = CreateShell();
+            if (shell != null)
             {
                 // A shell window that closed itself while it was built (it is then no longer among
                 // the application's windows) leaves the application without a main window.
-                Window window = Shell as Window;
+                Window window = shell as Window;
                 Application.Current.MainWindow = window != null && Application.Current.Windows.OfType<Window>().Contains(window) ? window : null;
                 InitializeShell();
             }
@@ -165,7 +157,6 @@ namespace Prism.DryIoc
             var extension = new DryIocContainerExtension(Container);
             Container.RegisterInstance<IContainerProvider>(extension);
             Container.RegisterInstance<IContainerRegistry>(extension);
-            Container.RegisterInstance(ModuleCatalog);
             Container.RegisterInstance<IEventAggregator>(new EventAggregator());
             Container.RegisterInstance<IDialogService>(new DialogService(extension));
             Container.RegisterInstance<IRegionManager>(new RegionManager(extension));

@@ -17,8 +17,6 @@ namespace Prism.Ioc
 
     public interface IContainerRegistry
     {
-        IContainerRegistry Register(Type from, Type to);
-
         IContainerRegistry Register(Type from, Type to, string name);
     }
 

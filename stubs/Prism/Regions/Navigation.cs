@@ -5,14 +5,6 @@ namespace Prism.Regions
 {
     public class NavigationParameters : ParametersBase
     {
-        public NavigationParameters()
-        {
-        }
-
-        public NavigationParameters(string query)
-            : base(query)
-        {
-        }
     }
 
     public class NavigationContext

@@ -20,13 +20,12 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Formatters
 
     public enum EventTextFormatting
     {
-        None,
-        Indented
+        None
     }
 
     /// <summary>
-    /// Writes each event as one JSON object (one line unless indented), with the payload
-    /// substituted into the message.
+    /// Writes each event as one JSON object on one line, with the payload substituted into the
+    /// message.
     /// </summary>
     public class JsonEventTextFormatter : IEventTextFormatter
     {
@@ -34,15 +33,12 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Formatters
 
         public JsonEventTextFormatter(EventTextFormatting formatting = EventTextFormatting.None)
         {
-            this.Formatting = formatting;
         }
-
-        public EventTextFormatting Formatting { get; }
 
         public void WriteEvent(EventWrittenEventArgs eventData, TextWriter writer)
         {
             var stream = new MemoryStream();
-            using (var json = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = this.Formatting == EventTextFormatting.Indented, Encoder = ValueOptions.Encoder }))
+            using (var json = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = ValueOptions.Encoder }))
             {
                 json.WriteStartObject();
                 json.WriteString("ProviderName", eventData.EventSource?.Name);

@@ -4,7 +4,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
     using System;
     using System.Diagnostics.Tracing;
     using Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Formatters;
-    using Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Utility;
 
     public static class ConsoleLog
     {
@@ -13,7 +12,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
         /// </summary>
         public static void LogToConsole(this ObservableEventListener eventStream, IEventTextFormatter formatter = null)
         {
-            Guard.ArgumentNotNull(eventStream, nameof(eventStream));
             eventStream.AddSink(new ConsoleSink(formatter ?? new JsonEventTextFormatter()));
         }
 

@@ -8,23 +8,21 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
     using System.Linq;
     using System.Text;
     using Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Formatters;
-    using Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Utility;
 
+    /// <summary>
+    /// An archive name that is taken gets a number.
+    /// </summary>
     public enum RollFileExistsBehavior
     {
-        Overwrite,
         Increment
     }
 
+    /// <summary>
+    /// Both intervals end at midnight.
+    /// </summary>
     public enum RollInterval
     {
-        None,
-        Minute,
-        Hour,
         Day,
-        Week,
-        Month,
-        Year,
         Midnight
     }
 
@@ -32,16 +30,14 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
     {
         /// <summary>
         /// Appends every event of the listener to <paramref name="fileName"/>. When the file would pass
-        /// <paramref name="rollSizeKB"/> (0: no limit) or the interval ends, it is renamed to
-        /// name.{timestamp}.ext (numbered or overwritten when that exists) and a new file is started;
+        /// <paramref name="rollSizeKB"/> (0: no limit) or at midnight, it is renamed to
+        /// name.{timestamp}.ext (numbered when that exists) and a new file is started;
         /// only the newest <paramref name="maxArchivedFiles"/> renamed files are kept (0: all).
         /// Events are always written as they arrive; <paramref name="isAsync"/> is accepted for the callers.
         /// </summary>
         public static void LogToRollingFlatFile(this ObservableEventListener eventStream, string fileName, int rollSizeKB, string timestampPattern, RollFileExistsBehavior rollFileExistsBehavior, RollInterval rollInterval, IEventTextFormatter formatter = null, int maxArchivedFiles = 0, bool isAsync = false)
         {
-            Guard.ArgumentNotNull(eventStream, nameof(eventStream));
-            Guard.ArgumentNotNullOrEmpty(fileName, nameof(fileName));
-            eventStream.AddSink(new RollingFileSink(Path.GetFullPath(fileName), rollSizeKB, timestampPattern, rollFileExistsBehavior, rollInterval, formatter ?? new JsonEventTextFormatter(), maxArchivedFiles));
+            eventStream.AddSink(new RollingFileSink(Path.GetFullPath(fileName), rollSizeKB, timestampPattern, formatter ?? new JsonEventTextFormatter(), maxArchivedFiles));
         }
 
         private sealed class RollingFileSink : IEventSink
@@ -49,21 +45,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
             private readonly string _path;
             private readonly long _rollSizeBytes;
             private readonly string _timestampPattern;
-            private readonly RollFileExistsBehavior _existsBehavior;
-            private readonly RollInterval _interval;
             private readonly IEventTextFormatter _formatter;
             private readonly int _maxArchivedFiles;
             private StreamWriter _writer;
             private DateTime _started;
             private DateTime _rollAt;
 
-            public RollingFileSink(string path, int rollSizeKB, string timestampPattern, RollFileExistsBehavior existsBehavior, RollInterval interval, IEventTextFormatter formatter, int maxArchivedFiles)
+            public RollingFileSink(string path, int rollSizeKB, string timestampPattern, IEventTextFormatter formatter, int maxArchivedFiles)
             {
                 this._path = path;
                 this._rollSizeBytes = rollSizeKB * 1024L;
                 this._timestampPattern = timestampPattern;
-                this._existsBehavior = existsBehavior;
-                this._interval = interval;
                 this._formatter = formatter;
                 this._maxArchivedFiles = maxArchivedFiles;
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -90,7 +82,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
                     }
                     else if (DateTime.Now >= this._rollAt)
                     {
-                        this._rollAt = NextRoll(DateTime.Now, this._interval);
+                        this._rollAt = DateTime.Now.Date.AddDays(1);
                     }
 
                     this._writer.Write(line);
@@ -106,27 +98,11 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
                 }
             }
 
-            private static DateTime NextRoll(DateTime start, RollInterval interval)
-            {
-                DateTime day = start.Date;
-                switch (interval)
-                {
-                    case RollInterval.Minute: return day.AddHours(start.Hour).AddMinutes(start.Minute + 1);
-                    case RollInterval.Hour: return day.AddHours(start.Hour + 1);
-                    case RollInterval.Day:
-                    case RollInterval.Midnight: return day.AddDays(1);
-                    case RollInterval.Week: return day.AddDays(7 - (((int)start.DayOfWeek + 6) % 7));
-                    case RollInterval.Month: return new DateTime(start.Year, start.Month, 1).AddMonths(1);
-                    case RollInterval.Year: return new DateTime(start.Year + 1, 1, 1);
-                    default: return DateTime.MaxValue;
-                }
-            }
-
             private void Open()
             {
                 // An existing file is continued; its last write time dates it for the interval check.
                 this._started = File.Exists(this._path) ? File.GetLastWriteTime(this._path) : DateTime.Now;
-                this._rollAt = NextRoll(this._started, this._interval);
+                this._rollAt = this._started.Date.AddDays(1);
                 var stream = new FileStream(this._path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete);
                 this._writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true };
             }
@@ -139,12 +115,12 @@ namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
                 string extension = Path.GetExtension(this._path);
                 string stamp = string.IsNullOrEmpty(this._timestampPattern) ? string.Empty : "." + this._started.ToString(this._timestampPattern, CultureInfo.InvariantCulture);
                 string archive = Path.Combine(directory, name + stamp + extension);
-                for (int number = 1; File.Exists(archive) && this._existsBehavior == RollFileExistsBehavior.Increment; number++)
+                for (int number = 1; File.Exists(archive); number++)
                 {
                     archive = Path.Combine(directory, name + stamp + "." + number + extension);
                 }
 
-                File.Move(this._path, archive, true);
+                File.Move(this._path, archive);
                 if (this._maxArchivedFiles > 0)
                 {
                     Directory.GetFiles(directory, name + ".*" + extension)

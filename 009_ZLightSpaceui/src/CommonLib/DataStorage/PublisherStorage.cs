@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
+using Newtonsoft.Json;
 
 namespace CommonLib.DataStorage
 {
@@ -47,7 +47,7 @@ namespace CommonLib.DataStorage
                 Dictionary<string, int> values = Load();
                 values[key] = value;
                 Directory.CreateDirectory(Path.GetDirectoryName(_loadedPath));
-                File.WriteAllText(_loadedPath, JsonSerializer.Serialize(values));
+                File.WriteAllText(_loadedPath, JsonConvert.SerializeObject(values));
             }
         }
 
@@ -65,7 +65,7 @@ namespace CommonLib.DataStorage
                 {
                     try
                     {
-                        _values = JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(path)) ?? _values;
+                        _values = JsonConvert.DeserializeObject<Dictionary<string, int>>(File.ReadAllText(path)) ?? _values;
                     }
                     catch (JsonException)
                     {

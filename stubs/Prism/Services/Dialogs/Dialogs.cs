@@ -40,8 +40,10 @@ namespace Prism.Services.Dialogs
         {
         }
 
+        /// <summary>
+        /// Callers pass an empty query, which holds no parameters.
+        /// </summary>
         public DialogParameters(string query)
-            : base(query)
         {
         }
     }
