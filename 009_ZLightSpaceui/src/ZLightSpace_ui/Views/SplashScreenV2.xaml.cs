@@ -94,6 +94,8 @@ namespace ZLightSpace_ui.Views
                 _waitForCreation = new ManualResetEvent(false);
                 _singleInstanceThread = new Thread(() =>
                 {
+                    // System events that the window subscribes to are posted to this dispatcher.
+                    SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher));
                     _singleInstance = new SplashScreenV2();
                     _singleInstance.Closed += (sender, e) => Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                     _singleInstance.Show();
