@@ -150,6 +150,8 @@ namespace ZLightSpace_ui.Views
             IEventAggregator eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             eventAggregator.GetEvent<FriendsStateChange>().Subscribe(FriendsStateChanged);
             eventAggregator.GetEvent<UnifiedLaunchAccountManagementEvent>().Subscribe(LaunchAccountManagement);
+            Resourcetriggered();
+            SystemParameters.StaticPropertyChanged += SystemParameters_StaticPropertyChanged;
 
             DataContext = this;
             FocusedApplication = Global.LightingStateManager.DesktopProfile;
