@@ -53,11 +53,11 @@ namespace IXVEVO.SideMenuModule.ViewModels
         }
 
         /// <summary>
-        /// Without a resource dictionary, the style lookup in the bottom collection builder would
-        /// fail on a null dictionary.
+        /// Without the caller's resource dictionary, the buttons get no style of their own.
         /// </summary>
         public SideMenuViewModel()
         {
+            _resourceDictionary = new ResourceDictionary();
             SideMenuCommand.sideMenuViewModel = this;
             SideMenuTopButtonCollection = GetSideMenuTopButtonCollection();
             SideMenuBottomButtonCollection = GetSideMenuBottomButtonCollection();
