@@ -111,9 +111,11 @@ namespace Aurora_test_ui
             // Let the user decide if the app should die or not (if applicable).
             if (System.Windows.MessageBox.Show(messageBoxMessage, messageBoxTitle, messageBoxButtons) == MessageBoxResult.Yes)
             {
-                // Shutdown is requested first, then a new UI process is started; the new process
-                // meets the single-instance check if this one has not released its mutex yet.
+                // Shutdown is requested first, then the mutex is released and closed, so the new
+                // UI process passes the single-instance check.
                 Application.Current.Shutdown();
+                isRunningMutex.ReleaseMutex();
+                isRunningMutex.Dispose();
                 LaunchZlightProcess();
             }
         }
@@ -212,7 +214,7 @@ namespace Aurora_test_ui
             }
             catch 
             {
-               
+                throw;
             }           
         }
 

@@ -32,10 +32,12 @@ namespace ZLightSpace_ui
         public void AcceptTutorial()
         {
             RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey);
+            key?.Dispose();
             // CreateSubKey opens the key if it exists, else creates it, and returns it writable.
             key = Registry.CurrentUser.CreateSubKey(subkey);
             // Stored as 1; only exactly 1 counts as accepted.
             key.SetValue(keyname, Convert.ToInt32(true));
+            key.Dispose();
         }
 
         public bool GetTutorialAcceptanceStatus()
@@ -43,7 +45,7 @@ namespace ZLightSpace_ui
             // -1 covers a missing key, and a missing value converts to 0; both read as not
             // accepted.
             int k = -1;
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey);
+            using RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey);
             if (key != null)
             {
                 k = Convert.ToInt32(key.GetValue(keyname));

@@ -300,9 +300,9 @@ namespace ZLightSpace_ui.Views
 
         public void AcceptTutorial()
         {
-            RegistryKey oKey = Registry.CurrentUser.OpenSubKey(subkey);
+            using RegistryKey oKey = Registry.CurrentUser.OpenSubKey(subkey);
 
-            RegistryKey myKey = Registry.CurrentUser.CreateSubKey(subkey);
+            using RegistryKey myKey = Registry.CurrentUser.CreateSubKey(subkey);
             // Save the value
             myKey.SetValue(keyname, Convert.ToInt32(true));
         }
@@ -319,6 +319,7 @@ namespace ZLightSpace_ui.Views
                 // A missing value converts from null to 0; only a stored 1 counts as accepted.
                 regvalue = Convert.ToInt32(regkey.GetValue(keyname));
             }
+            regkey?.Dispose();
 
             if (regvalue == 1)
             {
@@ -593,9 +594,9 @@ namespace ZLightSpace_ui.Views
                 if ((this.Width * dpiInfo.DpiScaleX > winendScreen.WorkingArea.Width) ||
                     (this.Height * dpiInfo.DpiScaleY > winendScreen.WorkingArea.Height))
                 {
-                    // Position comes from Bounds but size comes from WorkingArea, so the window is
-                    // fitted to the usable area.
-                    MoveWindow(WindowHandle, winendScreen.Bounds.X, winendScreen.Bounds.Y, winendScreen.WorkingArea.Width, winendScreen.WorkingArea.Height, true);
+                    // Position and size come from WorkingArea, so the window is fitted to the usable
+                    // area.
+                    MoveWindow(WindowHandle, winendScreen.WorkingArea.X, winendScreen.WorkingArea.Y, winendScreen.WorkingArea.Width, winendScreen.WorkingArea.Height, true);
                 }
             }
         }
@@ -617,7 +618,7 @@ namespace ZLightSpace_ui.Views
             // When the centred position would be negative, it is clamped to 0, or set to 0 when no
             // screen is found at that point, so the window's top-left stays inside the working
             // area.
-            if (left < screen.WorkingArea.X || top < screen.WorkingArea.Y)
+            if (left < 0 || top < 0)
             {
                 var display = System.Windows.Forms.Screen.FromPoint(new System.Drawing.Point((int)left, (int)top));
                 if (display == null)

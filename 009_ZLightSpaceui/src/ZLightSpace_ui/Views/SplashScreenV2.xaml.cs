@@ -60,7 +60,7 @@ namespace ZLightSpace_ui.Views
         public static void CloseSplashScreen()
         {
             // Invoke runs the close on the splash's own UI thread and waits for it.
-            SingleInstance?.Dispatcher.Invoke(() =>
+            _singleInstance?.Dispatcher.Invoke(() =>
             {
                 if (_singleInstance.Visibility == Visibility.Visible)
                 {
@@ -76,6 +76,7 @@ namespace ZLightSpace_ui.Views
         private void SplashScreen_Loaded(object sender, RoutedEventArgs e)
         {
             SystemEvents.UserPreferenceChanged += new UserPreferenceChangedEventHandler(SystemEvents_UserPreferenceChanged);
+            Closed += (s, args) => SystemEvents.UserPreferenceChanged -= SystemEvents_UserPreferenceChanged;
             
                 IntPtr hwndHandle = new WindowInteropHelper(this).Handle;
         }
@@ -113,7 +114,7 @@ namespace ZLightSpace_ui.Views
         {
             TWindow value = null;
             // Blocks until the creation event is set.
-            _waitForCreation.WaitOne();
+            _waitForCreation?.WaitOne();
             if(_singleInstance != null)
             {
                 ManualResetEvent waitForDialog = new ManualResetEvent(false);
