@@ -511,8 +511,8 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
         /// <summary>
         /// Returns RoleMatch or DeviceAndRoleMatch when the role matches. Otherwise it returns
-        /// DeviceMatch or NoMatch, depending on whether the device id equals IsenClientID, whatever
-        /// the role.
+        /// DeviceMatch or NoMatch, depending on whether the device id equals the id the role is
+        /// compared against.
         /// </summary>
         private AnalyticsLibraryEnums.AnalyticsDeviceRolePairingValue CheckRoleAndDevice(string roleName, string deviceId, string deviceMatch)
         {
@@ -527,7 +527,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
                     return AnalyticsLibraryEnums.AnalyticsDeviceRolePairingValue.DeviceAndRoleMatch;
                 }
             }
-            else if (deviceId != IsenClientID)
+            else if (deviceId != deviceMatch)
             {
                 return AnalyticsLibraryEnums.AnalyticsDeviceRolePairingValue.NoMatch;
             }

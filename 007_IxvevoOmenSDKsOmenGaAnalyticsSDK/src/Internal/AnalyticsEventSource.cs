@@ -109,10 +109,16 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK.Internal
         /// </summary>
         /// <param name="message"> Exception Content</param>
         /// <param name="memberName">Method Name</param>
-        [Event((int)EventIdentifier.CommandErrorFunction, Level = EventLevel.Error, Message = "Command: {0} / Message: {1}")]
+        [Event((int)EventIdentifier.CommandErrorFunction, Level = EventLevel.Error, Message = "Command: {1} / Message: {0}")]
         internal void CommandErrorFunctionName(string message, [CallerMemberName] string memberName = "")
         {
-            LogCommandEvent((int)EventIdentifier.CommandErrorFunction, VS_OUTPUT_ERROR_TAG, memberName, message);
+            // The payload follows the declared parameters, the message first.
+            if (_isProduction)
+            {
+                return;
+            }
+            WriteEventIfEventSourceEnabled((int)EventIdentifier.CommandErrorFunction, TruncateContentIfNeeded(message), memberName);
+            WriteLineIfDebuggerAttached(VS_OUTPUT_PREFIX, VS_OUTPUT_ERROR_TAG, memberName, VS_OUTPUT_SEPERATOR, message);
         }
 
         /// <summary>
