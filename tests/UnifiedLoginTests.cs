@@ -1,12 +1,21 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics.Tracing;
 using System.IO;
 using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using DryIoc;
+using SetErrorMessageEvent = IXVEVO.UnifiedLogin.Events.Internal.SetErrorMessageEvent;
+using SetErrorToDefualtEvent = IXVEVO.UnifiedLogin.Events.Internal.SetErrorToDefualtEvent;
 using IXVEVO.UnifiedLogin.OAuth;
 using IXVEVO.UnifiedLogin.OAuth.Utilities;
 using IXVEVO.UnifiedLogin.Utilities;
+using IXVEVO.UnifiedLogin.ViewModels;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Prism.Events;
 
 namespace Tests
 {
@@ -17,12 +26,13 @@ namespace Tests
         private HttpStatusCode _status;
         private string _body;
         private string _requestPath;
+        private string _url;
 
         [TestInitialize]
         public void StartListener()
         {
-            _listener = Loopback.Listen(out string url);
-            IXVEVO.UnifiedLogin.Properties.Settings.Default.HostUrl = url.TrimEnd('/');
+            _listener = Loopback.Listen(out _url);
+            IXVEVO.UnifiedLogin.Properties.Settings.Default.HostUrl = _url.TrimEnd('/');
             Task.Run(async () =>
             {
                 while (_listener.IsListening)
@@ -82,6 +92,72 @@ namespace Tests
             Assert.AreEqual(HttpStatusCode.InternalServerError, code);
             Assert.IsNull(response);
         }
+
+        [TestMethod]
+        public async Task EmptyAvatarMetadataLeavesTheImageHostAsItWas()
+        {
+            _status = HttpStatusCode.OK;
+            _body = "[]";
+            var store = new CommonStore();
+            string host = store.CloudfrontUrl;
+
+            await new HPIDClientConfig(ServerStack.Production, isTest: true).GetAvatarImageMetadata();
+
+            Assert.AreEqual(host, store.CloudfrontUrl);
+        }
+
+        [TestMethod]
+        public void HeadResponseIsReadableByTheCaller()
+        {
+            _status = HttpStatusCode.OK;
+            _body = "";
+
+            using HttpWebResponse response = HttpRequestHelper.HeadRequest(new HttpRequestBuilder { Endpoint = _url });
+
+            Assert.AreEqual(HttpStatusCode.OK, response.StatusCode);
+        }
+
+        /// <summary>
+        /// The host hands in its logger; these calls only need one that accepts the lines.
+        /// </summary>
+        private sealed class NoLogger : IHttpLogger
+        {
+            public void LogReponse(HttpRequestBuilder builder, WebHeaderCollection headers, HttpStatusCode httpStatusCode, string msg = "", HttpLogLevel httpLogLevel = HttpLogLevel.Info) { }
+            public void LogHttpExcepton(HttpRequestBuilder builder, Exception exception, string msg = "", HttpLogLevel httpLogLevel = HttpLogLevel.Error) { }
+            public void Info(string msg) { }
+        }
+
+        [TestMethod]
+        public async Task DownloadsReplaceEarlierFiles()
+        {
+            _status = HttpStatusCode.OK;
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            // The icon download joins the folder and the part's name with a backslash.
+            string a = folder + @"\a.png", ba = folder + @"\ba.png";
+            try
+            {
+                _body = "file";
+                string single = Path.Combine(folder, "single.bin");
+                for (int i = 0; i < 2; i++)
+                    await HttpRequestHelper.DownloadSingleFileToDisk(new HttpRequestBuilder { Endpoint = _url, Logger = new NoLogger() }, single);
+                Assert.AreEqual("file", File.ReadAllText(single));
+
+                File.WriteAllText(a, "old");
+                File.WriteAllText(ba, "old");
+                _body = "--b\r\nContent-Disposition: form-data; name=\"a\"; filename=\"a.png\"\r\n\r\nnew-a\r\n"
+                      + "--b\r\nContent-Disposition: form-data; name=\"ba\"; filename=\"ba.png\"\r\n\r\nnew-ba\r\n--b--\r\n";
+                Assert.IsTrue(await HttpRequestHelper.DownloadIconsFromServer(new HttpRequestBuilder { Endpoint = _url, Logger = new NoLogger() }, folder));
+                Assert.AreEqual("new-a", File.ReadAllText(a));
+                Assert.AreEqual("new-ba", File.ReadAllText(ba));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                File.Delete(a);
+                File.Delete(ba);
+            }
+        }
     }
 
     [TestClass]
@@ -116,6 +192,17 @@ namespace Tests
             Assert.AreEqual("notExpired", result);
             Assert.AreEqual("", access);
             Assert.AreEqual("", refresh);
+        }
+
+        [TestMethod]
+        public void ClearedProviderHasNoToken()
+        {
+            var provider = new AuthProvider(Jwt("issuer.example", DateTime.UtcNow.AddHours(1)), "Bearer", "refresh");
+            Assert.IsTrue(provider.HasToken);
+
+            provider.ClearData();
+
+            Assert.IsFalse(provider.HasToken);
         }
     }
 
@@ -161,6 +248,22 @@ namespace Tests
         }
 
         [TestMethod]
+        public void LoginErrorViewShowsThePublishedCodeAndMessage()
+        {
+            var aggregator = new EventAggregator();
+            var container = new Container(Rules.Default.WithAutoConcreteTypeResolution());
+            container.RegisterInstance<IEventAggregator>(aggregator);
+            // The login control sets the cache up with the same aggregator.
+            HPLoginDataCache.Instance.SetUpEventAggregator(aggregator);
+            var errorView = container.Resolve<LoginErrorViewModel>();
+
+            aggregator.GetEvent<SetErrorMessageEvent>().Publish(new IXVEVO.UnifiedLogin.Events.Internal.ErrorMessageEventParameters("500", "Service down"));
+
+            StringAssert.Contains(errorView.ErrorText, "500");
+            Assert.AreEqual("Service down", errorView.ErrorMessage);
+        }
+
+        [TestMethod]
         public void AvatarCategoryMapsToItsText()
         {
             Assert.AreEqual("Battle Royale", AvatarFilterNameConverter.Convert("BattleRoyale"));
@@ -200,6 +303,142 @@ namespace Tests
                 else
                     Directory.Delete(services, true);
             }
+        }
+
+        [TestMethod]
+        public async Task FailedDownloadLeavesNoPartialFileAndTheNextOneWrites()
+        {
+            using var listener = Loopback.Listen(out string url);
+            _ = Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = await listener.GetContextAsync();
+                    context.Response.ContentLength64 = 6;
+                    context.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                    if (context.Request.Url.AbsolutePath.StartsWith("/broken/"))
+                    {
+                        // The connection drops halfway through the body.
+                        context.Response.Abort();
+                        continue;
+                    }
+                    context.Response.OutputStream.Write(new byte[] { 4, 5, 6 }, 0, 3);
+                    context.Response.Close();
+                }
+            });
+            string services = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HPOmenServices");
+            bool existed = Directory.Exists(services);
+            string avatar = Guid.NewGuid() + ".png", image = Guid.NewGuid() + ".png";
+            string cache = Path.Combine(services, "AvatarImageCache") + @"\";
+            try
+            {
+                await Assert.ThrowsAsync<IOException>(() => NetworkImageCache.DownloadAvatarImage(url + "broken/", avatar));
+                Assert.IsFalse(File.Exists(cache + avatar));
+                Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage(url + "good/", avatar));
+                CollectionAssert.AreEqual(new byte[] { 1, 2, 3, 4, 5, 6 }, File.ReadAllBytes(cache + avatar));
+
+                await NetworkImageCache.HitAsync(url + "broken/" + image, "");
+                Assert.IsFalse(NetworkImageCache.ImageIsCached(url + "broken/" + image));
+                await NetworkImageCache.HitAsync(url + "good/" + image, "");
+                CollectionAssert.AreEqual(new byte[] { 1, 2, 3, 4, 5, 6 }, File.ReadAllBytes(cache + image));
+            }
+            finally
+            {
+                File.Delete(cache + avatar);
+                File.Delete(cache + image);
+                if (!existed)
+                    Directory.Delete(services, true);
+            }
+        }
+
+        [TestMethod]
+        public async Task SignInListenerGivesUpWhenEveryPortIsBusy()
+        {
+            var busy = new System.Collections.Generic.List<TcpListener>();
+            try
+            {
+                for (int port = 9080; port <= 9084; port++)
+                {
+                    var taken = new TcpListener(IPAddress.Loopback, port);
+                    try { taken.Start(); busy.Add(taken); } catch (SocketException) { }
+                }
+                var signIn = Task.Run(() => new UnifiedHTTPListener(new EventAggregator()).ListenerHandler("signIn"));
+
+                Assert.AreSame(signIn, await Task.WhenAny(signIn, Task.Delay(10000)), "the listener still cycles the ports");
+            }
+            finally
+            {
+                busy.ForEach(taken => taken.Stop());
+            }
+        }
+
+        [TestMethod]
+        public async Task CancelledSignInIsAnsweredAndFreesThePort()
+        {
+            var aggregator = new EventAggregator();
+            string published = null;
+            aggregator.GetEvent<SetErrorToDefualtEvent>().Subscribe(error => published = error);
+            new UnifiedHTTPListener(aggregator).ListenerHandler("signIn");
+
+            using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+            int port = 9080;
+            HttpResponseMessage answer = null;
+            for (; answer == null && port <= 9084; port++)
+            {
+                try { answer = await client.GetAsync($"http://127.0.0.1:{port}/login?error=access_denied&error_description=cancelled"); }
+                catch (HttpRequestException) { }
+            }
+
+            Assert.IsNotNull(answer);
+            Assert.AreEqual("cancelled", published);
+            // The listener stops right after answering, so the port soon refuses connections.
+            bool refused = false;
+            for (int i = 0; i < 50 && !refused; i++)
+            {
+                try { using var probe = new TcpClient(); await probe.ConnectAsync(IPAddress.Loopback, port - 1); await Task.Delay(100); }
+                catch (SocketException) { refused = true; }
+            }
+            Assert.IsTrue(refused, "the port is still bound");
+        }
+
+        private sealed class UnifiedLog : EventListener
+        {
+            public readonly BlockingCollection<string> Messages = new BlockingCollection<string>();
+
+            protected override void OnEventSourceCreated(EventSource eventSource)
+            {
+                if (eventSource.Name == "IXVEVO-UnifiedLogin")
+                    EnableEvents(eventSource, EventLevel.Informational);
+            }
+
+            protected override void OnEventWritten(EventWrittenEventArgs eventData)
+            {
+                Messages.Add(eventData.Payload[0] as string);
+            }
+        }
+
+        private static bool Logged(UnifiedLog log, string text)
+        {
+            while (log.Messages.TryTake(out string message, 10000))
+            {
+                if (message.Contains(text))
+                    return true;
+            }
+            return false;
+        }
+
+        [TestMethod]
+        public void RenewalStartsAgainAfterASignedOutCheck()
+        {
+            using var log = new UnifiedLog();
+            var renewal = IXVEVO.UnifiedLogin.Services.RefreshTokenRenewalService.Instance;
+
+            renewal.Start();
+            Assert.IsTrue(Logged(log, "checkRefresh: not logged in"));
+            // The user signs in and the login menu starts renewal again.
+            renewal.Start();
+
+            Assert.IsTrue(Logged(log, "checkRefresh: not logged in"), "the second start ran no check");
         }
 
         [TestMethod]

@@ -58,8 +58,15 @@ namespace IXVEVO.UnifiedLogin
             //Fire task to run after initializing Unified app since its not mandatory that it finish execution before Unified app load
             Task.Run(async () =>
             {
-                // Logging starts first so theme messages reach the log file.
-                await this.RunInitializeLogging();
+                // Logging starts first so theme messages reach the log file. Without a log the
+                // theme is still applied and followed.
+                try
+                {
+                    await this.RunInitializeLogging();
+                }
+                catch (Exception)
+                {
+                }
                 _themeController.ApplyTheme();
 
                 //As ApplyTheme is only called once during app initialization, subscribe to this event to apply new theme

@@ -25,11 +25,12 @@ namespace IXVEVO.UnifiedLogin.DPI
         {
             Loaded += OnOmenDpiAwareWindowLoaded;
             SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged;
-            // Queries WMI monitors whose instance name matches the given pattern. Get() returns a
-            // collection object, not null, so this check passes whenever the query does not throw.
-            ManagementObjectSearcher moQuery = new ManagementObjectSearcher(@"\root\wmi", @"SELECT * FROM WmiMonitorBasicDisplayParams WHERE InstanceName LIKE '%ANX7530%'");
-            ManagementObjectCollection mcObjectCollection = moQuery.Get();
-            if (mcObjectCollection != null)
+            Closed += (sender, e) => SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
+            // Queries WMI monitors whose instance name matches the given pattern; second-display
+            // scaling is turned off only when such a monitor is present.
+            using ManagementObjectSearcher moQuery = new ManagementObjectSearcher(@"\root\wmi", @"SELECT * FROM WmiMonitorBasicDisplayParams WHERE InstanceName LIKE '%ANX7530%'");
+            using ManagementObjectCollection mcObjectCollection = moQuery.Get();
+            if (mcObjectCollection.Count > 0)
             {
                 _isScaleSecondDisplay = false;
             }

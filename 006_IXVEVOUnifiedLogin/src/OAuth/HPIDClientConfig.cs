@@ -432,9 +432,10 @@ namespace IXVEVO.UnifiedLogin.OAuth
             sessionManagementUpdateUserInfoUrl.AuthProvider = authProvider;
             AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas = HttpRequestHelper.DownloadType<List<AvatarImageMetadata>>(sessionManagementUpdateUserInfoUrl, out _);
 
-            // The CDN host is taken from the first metadata entry, so the list must contain at
-            // least one item.
-            store.CloudfrontUrl = AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas[0].GlobalHost;
+            // The CDN host is taken from the first metadata entry; a failed or empty download
+            // leaves the host as it was.
+            if (AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas?.Count > 0)
+                store.CloudfrontUrl = AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas[0].GlobalHost;
         }
 
 

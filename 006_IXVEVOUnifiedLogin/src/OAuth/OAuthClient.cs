@@ -175,7 +175,7 @@ namespace IXVEVO.UnifiedLogin.OAuth
                 if (navigatingUri.GetLeftPart(UriPartial.Path) == RedirectUri)
                 {
                     string[] query = navigatingUri.Query.Split('&');
-                    IssueDateUtc = DateTime.Now;
+                    IssueDateUtc = DateTime.UtcNow;
                     string returnedCode = null;
                     string returnedState = null;
                     foreach (string pair in query)
@@ -236,7 +236,7 @@ namespace IXVEVO.UnifiedLogin.OAuth
 
         public virtual string GetLogoutUrl()
         {
-            return GetLogoutUrl();
+            return null;
         }
 
         public abstract System.Threading.Tasks.Task<SetUserInfoResponse> SetUserManagementInfo(string token,string firstName,string lastName,string emailAddress,string gamerHandle, string avatarId);

@@ -63,7 +63,7 @@ namespace IXVEVO.UnifiedLogin.Services
         #region internal helper
         /// <summary>
         /// Reads the current token and decides whether to renew now or later. Without a token it
-        /// schedules nothing, so the loop ends until Start runs again.
+        /// schedules nothing and clears started, so the loop ends until Start runs again.
         /// </summary>
         private async Task CheckRefresh()
         {
@@ -88,6 +88,7 @@ namespace IXVEVO.UnifiedLogin.Services
             if (string.IsNullOrEmpty(token))
             {
                 UNIFIEDEventSource.Log.Info("RefreshTokenRenewalService:checkRefresh: not logged in");
+                started = false;
                 return;
             }
 
@@ -118,7 +119,11 @@ namespace IXVEVO.UnifiedLogin.Services
         private void StartRefreshTimer(double interval)
         {
             // AutoReset is false, so each timer fires once. Each check or renewal arms the next
-            // one.
+            // one, unless Stop ran while it was in progress.
+            if (!started)
+            {
+                return;
+            }
             timer = new System.Timers.Timer();
             timer.Interval = interval;
             timer.Elapsed += RefreshTokenCallback;

@@ -96,7 +96,10 @@ namespace IXVEVO.UnifiedLogin.Services
             // A non-success status becomes an exception, so the retry loop in Open treats it like
             // any other failure.
             if (status != AppServiceConnectionStatus.Success)
+            {
+                connection.Dispose();
                 throw new Exception("Unable to connect to app service, status: " + status);
+            }
 
             return connection;
         }

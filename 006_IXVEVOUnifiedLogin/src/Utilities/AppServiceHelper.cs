@@ -61,6 +61,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     else
                     {
                         UNIFIEDEventSource.Log.Error($"InitAppServiceConnection failed with status:{status}.");
+                        connection.Dispose();
                     }
                     // Clearing the local reference does not close the connection. When the open
                     // succeeded, the stored field still refers to it.

@@ -167,9 +167,9 @@ namespace IXVEVO.UnifiedLogin.Utilities
         {
             get
             {
-                // This throws when no token is stored, either after ClearData or when the
-                // parameterless constructor was used alone.
-                return _accesToken.Length > 0;
+                // No token is stored after ClearData or when the parameterless constructor was
+                // used alone.
+                return _accesToken != null && _accesToken.Length > 0;
             }
         }
 

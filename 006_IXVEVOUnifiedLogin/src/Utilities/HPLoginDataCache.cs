@@ -56,13 +56,15 @@ namespace IXVEVO.UnifiedLogin.Utilities
             // handlers, so a reset publishes only once.
             _eventAggregator.GetEvent<SetErrorToDefualtEvent>().Unsubscribe(SetCodeAndMessageDefaultHandler);
             _eventAggregator.GetEvent<SetErrorToDefualtEvent>().Subscribe(SetCodeAndMessageDefaultHandler);
+            _eventAggregator.GetEvent<SetErrorMessageEvent>().Unsubscribe(SetCodeAndMessageHandler);
+            _eventAggregator.GetEvent<SetErrorMessageEvent>().Subscribe(SetCodeAndMessageHandler);
         }
 
         public static HPLoginDataCache Instance
         {
             get { return instance; }
         }
-        private void SetCodeAndMessageHandler(ErrorMessageEventParameters messageCode)
+        private void SetCodeAndMessageHandler(Events.Internal.ErrorMessageEventParameters messageCode)
         {
             // Wraps the code in the localized label, for example "<" + label + " 500>".
             Code = "<" + Resources.LoginError + " " + messageCode.ErrorCode + ">";

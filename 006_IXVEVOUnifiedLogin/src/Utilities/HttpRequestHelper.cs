@@ -242,11 +242,12 @@ namespace IXVEVO.UnifiedLogin.Utilities
         /// <summary>
         /// Exchanges a token at the session management exchange endpoint. It overwrites the
         /// builder's endpoint, content type and method, so the builder cannot be reused for the
-        /// original call.
+        /// original call. The token travels in the builder's authorization header; the body is
+        /// empty.
         /// </summary>
         private static SessionMagrOAthResponse ExchangeIsenTokenWithHPBP<SessionMagrOAthResponse>(HttpRequestBuilder requestBuilder, out HttpStatusCode statusCode)
         {
-            byte[] body = null;
+            byte[] body = new byte[0];
             statusCode = HttpStatusCode.Unused;
 
             SettingsManager settingsManager = new SettingsManager();
@@ -538,8 +539,8 @@ namespace IXVEVO.UnifiedLogin.Utilities
                             }                            
                             // Result strings are "failed", "success", "cachedTokenNotExpired" and
                             // "notExpired". SendDataToServer replaces the builder's AuthProvider
-                            // only on "success". For the other results the request goes out with
-                            // the token it already carried.
+                            // on "success" and "cachedTokenNotExpired". For the other results the
+                            // request goes out with the token it already carried.
                             jwtResult = "cachedTokenNotExpired";
                             UNIFIEDEventSource.Log.Info("validateTokenAndRenew: Cached token not expired !!");
                         }
@@ -573,7 +574,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 // A null AuthProvider throws here. The exception is logged and the request still
                 // goes out, without an Authorization header.
                 var token = validateTokenAndRenew(requestBuilder.AuthProvider.GetToken(), out accessToken, out refreshToken);
-                if (token == "success")
+                if (token == "success" || token == "cachedTokenNotExpired")
                 {
                     UNIFIEDEventSource.Log.Info("Unified: Token Refresh Successful.");
                     authP = new AuthProvider(accessToken, "Bearer", refreshToken, false);
@@ -643,7 +644,9 @@ namespace IXVEVO.UnifiedLogin.Utilities
         private static T HandleHttpResponse<T>(HttpRequestBuilder builder, HttpWebRequest httpRequest, out HttpStatusCode responseCode)
         {
             SettingsManager settingsManager = new SettingsManager(new CommonStore().CurrentServerStack);
-            using (HttpWebResponse response = httpRequest.GetResponse() as HttpWebResponse)
+            HttpWebResponse response = httpRequest.GetResponse() as HttpWebResponse;
+            // A response returned to the caller stays open; the caller disposes it.
+            using (typeof(T) == typeof(HttpWebResponse) ? null : response)
             {
                 responseCode = response.StatusCode;
 
@@ -844,7 +847,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             httpRequest.ContentType = requestBuilder.ContentType;
             httpRequest.Accept = requestBuilder.AcceptType;
             //Create Stream and Complete Request
-            Stream write = httpRequest.GetRequestStream();
+            using Stream write = httpRequest.GetRequestStream();
             write.Write(body, 0, body.Length);
             // The request stream must be closed before GetResponse, or the request is not
             // completed.
@@ -1091,9 +1094,9 @@ namespace IXVEVO.UnifiedLogin.Utilities
             try
             {
                 requestBuilder.Logger?.Info("Uploading file to url: " + requestBuilder.Endpoint);
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
 
-                HttpRequestMessage request = new HttpRequestMessage
+                using HttpRequestMessage request = new HttpRequestMessage
                 {
                     RequestUri = new Uri(requestBuilder.Endpoint),
                     Method = HttpMethod.Post,
@@ -1137,7 +1140,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 // Large uploads can take many minutes. The default HttpClient timeout of 100
                 // seconds would abort them.
                 httpClient.Timeout = TimeSpan.FromMinutes(48);
-                var response = await httpClient.SendAsync(request);
+                using var response = await httpClient.SendAsync(request);
                 responseCode = response.StatusCode;
                 requestBuilder.Logger?.Info("DONE uploading file to url:  " + requestBuilder.Endpoint);
 
@@ -1196,7 +1199,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 // Caching is bypassed, so an icon that changed on the server is not served from a
                 // local cache.
                 httpRequest.CachePolicy = new System.Net.Cache.HttpRequestCachePolicy(System.Net.Cache.HttpRequestCacheLevel.NoCacheNoStore);
-                HttpWebResponse response = httpRequest.GetResponse() as HttpWebResponse;
+                using HttpWebResponse response = httpRequest.GetResponse() as HttpWebResponse;
 
                 // Wraps the status only to reuse IsSuccessStatusCode, which accepts 200 to 299.
                 var httpResponse = new HttpResponseMessage(response.StatusCode);
@@ -1219,13 +1222,11 @@ namespace IXVEVO.UnifiedLogin.Utilities
                             continue;
                         }
                         // The first part with a given file name deletes any existing file before
-                        // writing, so stale content is not appended to. RemoveAll matches by
-                        // substring, so handling "a.png" also drops "ba.png" from the list. A
-                        // later "ba.png" part then appends to whatever file already exists.
+                        // writing, so stale content is not appended to.
                         if (fileNames.Contains(fileName))
                         {
                             File.Delete(filePath1);
-                            fileNames.RemoveAll(x => x.Contains(fileName));
+                            fileNames.RemoveAll(x => x == fileName);
                         }
                         // Append mode means that parts repeating a name already handled are
                         // concatenated into one file.
@@ -1287,7 +1288,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 try
                 {
                     requestBuilder.Method = "GET";
-                    HttpWebResponse webResponse = GetHttpWebRequest(requestBuilder).GetResponse() as HttpWebResponse;
+                    using HttpWebResponse webResponse = GetHttpWebRequest(requestBuilder).GetResponse() as HttpWebResponse;
 
                     var httpResponse = new HttpResponseMessage(webResponse.StatusCode);
                     bool success = httpResponse.IsSuccessStatusCode;
@@ -1338,13 +1339,14 @@ namespace IXVEVO.UnifiedLogin.Utilities
             try
             {
                 requestBuilder.Method = "GET";
-                HttpWebResponse webResponse = GetHttpWebRequest(requestBuilder).GetResponse() as HttpWebResponse;
+                using HttpWebResponse webResponse = GetHttpWebRequest(requestBuilder).GetResponse() as HttpWebResponse;
                 statusCode = webResponse.StatusCode;
-                // Only 200 writes to disk. Any other status is returned without touching the file.
+                // Only 200 writes to disk, replacing any earlier file. Any other status is returned
+                // without touching the file.
                 if (statusCode == HttpStatusCode.OK)
                 {
                     using (Stream responseStream = webResponse.GetResponseStream())
-                    using (FileStream fs = File.Open(filePath, FileMode.Append, FileAccess.Write))
+                    using (FileStream fs = File.Open(filePath, FileMode.Create, FileAccess.Write))
                     {
                         await responseStream.CopyToAsync(fs);
                         fs.Flush();

@@ -39,10 +39,15 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
                 stream = response.GetResponseStream();
 
-                if (!IsWritingFile.ContainsKey(fileName))
+                // Downloads resume on pool threads, so the claim on a file name is taken under a
+                // lock, and only once its file is open.
+                lock (IsWritingFile)
                 {
-                    IsWritingFile[fileName] = true;
-                    queuedFileStream = new FileStream(localFile, FileMode.Create, FileAccess.Write);
+                    if (!IsWritingFile.ContainsKey(fileName))
+                    {
+                        queuedFileStream = new FileStream(localFile, FileMode.Create, FileAccess.Write);
+                        IsWritingFile[fileName] = true;
+                    }
                 }
 
                 using (stream)
@@ -63,13 +68,25 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     {
                         await queuedFileStream.FlushAsync();
                         queuedFileStream.Dispose();
-                        IsWritingFile.Remove(fileName);
+                        queuedFileStream = null;
+                        lock (IsWritingFile) IsWritingFile.Remove(fileName);
                     }
                     return true;
                 }
 
             }
             catch (WebException) { }
+            finally
+            {
+                // A download that did not finish closes and deletes its partial file and gives up
+                // the claim on the name, so the next download writes it again.
+                if (queuedFileStream != null)
+                {
+                    queuedFileStream.Dispose();
+                    File.Delete(localFile);
+                    lock (IsWritingFile) IsWritingFile.Remove(fileName);
+                }
+            }
             return false;
         }
 
@@ -124,10 +141,13 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     return;
                 }
 
-                if (!IsWritingFile.ContainsKey(fileName))
+                lock (IsWritingFile)
                 {
-                    IsWritingFile[fileName] = true;
-                    queuedFileStream = new FileStream(localFile.ToString(), FileMode.Create, FileAccess.Write);
+                    if (!IsWritingFile.ContainsKey(fileName))
+                    {
+                        queuedFileStream = new FileStream(localFile.ToString(), FileMode.Create, FileAccess.Write);
+                        IsWritingFile[fileName] = true;
+                    }
                 }
 
                 using (stream)
@@ -153,7 +173,8 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         queuedFileStream = new FileStream(localFile.ToString(), FileMode.Open, FileAccess.Read);
                         queuedFileStream.Position = 0;
                         queuedFileStream.Dispose();
-                        IsWritingFile.Remove(fileName);
+                        queuedFileStream = null;
+                        lock (IsWritingFile) IsWritingFile.Remove(fileName);
                     }
 
                     return;
@@ -162,6 +183,17 @@ namespace IXVEVO.UnifiedLogin.Utilities
             catch (Exception ex)
             {
                 UNIFIEDEventSource.Log.Error("HitAsync: Got Exception:" + ex.ToString());
+            }
+            finally
+            {
+                // As in DownloadAvatarImage, a copy that did not finish leaves no partial file and
+                // no claim behind.
+                if (queuedFileStream != null)
+                {
+                    queuedFileStream.Dispose();
+                    File.Delete(localFile.ToString());
+                    lock (IsWritingFile) IsWritingFile.Remove(fileName);
+                }
             }
             return;
         }

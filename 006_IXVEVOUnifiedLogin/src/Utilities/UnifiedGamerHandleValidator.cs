@@ -13,11 +13,11 @@ namespace IXVEVO.UnifiedLogin.Utilities
             if (value is BindingExpression)
             {
                 var binding = (BindingExpression)value;
-                fieldValue = binding.ResolvedSource.GetType().GetProperty(binding.ResolvedSourcePropertyName).GetValue(binding.ResolvedSource, null).ToString();
+                fieldValue = binding.ResolvedSource.GetType().GetProperty(binding.ResolvedSourcePropertyName).GetValue(binding.ResolvedSource, null)?.ToString();
             }
             else
             {
-                fieldValue = value.ToString();
+                fieldValue = value?.ToString();
             }
 
             string err = UnifiedAccountInfoValidator.Instance.CheckFieldsValueIsValid(UnifiedAccountInfoFields.GamerHandle, fieldValue);

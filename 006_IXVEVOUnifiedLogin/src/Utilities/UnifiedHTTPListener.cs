@@ -240,12 +240,17 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         String errorDescription = context.Request.QueryString.Get("error_description");
                         UNIFIEDEventSource.Log.Error("Error during login: " + error + ", description: " + errorDescription);
                         _eventAggregator.GetEvent<SetErrorToDefualtEvent>().Publish(string.IsNullOrEmpty(errorDescription) ? "" : errorDescription);
+                        // The attempt has ended: the browser gets its answer and the port is freed.
+                        context.Response.Close();
+                        StopListening();
                         return;
                     }
 
                     if ((context.Request.QueryString.Get("code") == null) || (context.Request.QueryString.Get("state") == null))
                     {
                         UNIFIEDEventSource.Log.Error("Error during login: fields missing");
+                        // Answered, but the listener keeps waiting for the real redirect.
+                        context.Response.Close();
                         return;
                     }
 
@@ -255,6 +260,8 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     {
                         UNIFIEDEventSource.Log.Error("Error during login: request not made by app");
                         _eventAggregator.GetEvent<SetErrorToDefualtEvent>().Publish("Mismatch in HPID state parameter.");
+                        context.Response.Close();
+                        StopListening();
                         return;
                     }
 
@@ -406,6 +413,8 @@ namespace IXVEVO.UnifiedLogin.Utilities
             try
             {
                 await context.Response.OutputStream.WriteAsync(buffer, 0, buffer.Length);
+                context.Response.OutputStream.Close();
+                context.Response.Close();
             }
             catch (Exception)
             {

@@ -502,11 +502,11 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 
 
                     //  Select the image
-                    if (AvatarName != null)
+                    // A saved avatar that is not among the shown images, because its file was not
+                    // downloaded, it is not a large image or no images were built, is not
+                    // preselected.
+                    if (AvatarName != null && AvatarImagesCollection != null && AvatarImagesCollection.Any(x => x.FileName == AvatarName))
                     {
-                        // IndexOf returns -1 when no image has this file name, which happens if
-                        // the saved avatar file was not downloaded or is not a large image. The
-                        // next line then indexes with -1 and throws.
                         int NewImageIndex = AvatarImagesCollection.IndexOf(AvatarImagesCollection.Where(x => x.FileName == AvatarName).FirstOrDefault());
                         // NewImageIndex and NewFilterIndex are computed but never read; only the
                         // lookup side effects matter here.
@@ -583,8 +583,8 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         public void HandleImageSelection(object imageFileName)
         {
             // TempIndex is the position of the saved avatar and is -1 when there is none. It is
-            // only used as an index when _originalProfileImage is set, so a saved name that is
-            // missing from the list fails at that point.
+            // only used as an index when _originalProfileImage is set, which happens only for a
+            // saved name that is in the list.
             int TempIndex = AvatarImagesCollection.IndexOf(AvatarImagesCollection.Where(x => x.FileName == _originalProfileImage).FirstOrDefault());
             int NewImageIndex = AvatarImagesCollection.IndexOf(AvatarImagesCollection.Where(x => x.FileName == (string)imageFileName).FirstOrDefault());
 

@@ -181,7 +181,24 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 // through the Dispatcher.
                 Task.Run(async () =>
                 {
-                    await SaveAvatarCommand();
+                    try
+                    {
+                        await SaveAvatarCommand();
+                    }
+                    catch (Exception)
+                    {
+                        // A save that throws ends like a refused one: the modal closes, the error
+                        // box opens and the spinner gives way to the button again.
+                        System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            _eventAggregator.GetEvent<CloseAvatarModalUnified>().Publish();
+                            DialogParameters p = new DialogParameters();
+                            p.Add("ViewEnum", CommonModalViewEnum.ErrorModal);
+                            p.Add("ErrorMessage", Properties.Resources.Avatar_User_Update_Fail);
+                            _dialogService.ShowDialog("BaseModal", p, null);
+                            ShowSaveSpinner(false);
+                        });
+                    }
                 });
             }
             else
@@ -207,6 +224,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     BitmapImage defaultImageSmall = new System.Windows.Media.Imaging.BitmapImage(new Uri(System.Windows.Application.Current.FindResource("Unified_AvatarDefaultImageSmallUri").ToString()));
                     SelectedImageSource = defaultImageMedium;
                     SelectedImageSourceSmall = defaultImageSmall;
+                    SelectedAvatarName = newImageFile;
                 }
                 else
                 {
@@ -227,9 +245,9 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             UserInfoResponse response = new UserInfoResponse(false, "");
             // The account stores the avatar name without its trailing segment, so everything
             // before the last underscore is kept for analytics. A name like "cat_dog_160x160.png"
-            // gives "cat_dog". A name with no underscore makes LastIndexOf return -1, and
-            // Substring then throws.
-            var avatarCategoryAndFilename = SelectedAvatarName.Substring(0, SelectedAvatarName.LastIndexOf('_'));
+            // gives "cat_dog". A name with no underscore, such as the default avatar's, is kept
+            // whole.
+            var avatarCategoryAndFilename = SelectedAvatarName.LastIndexOf('_') < 0 ? SelectedAvatarName : SelectedAvatarName.Substring(0, SelectedAvatarName.LastIndexOf('_'));
 
             //get gamerprofile info
             AccountInfo accountInfo;

@@ -97,8 +97,9 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         {
             ErrorBannerTextBlock = ErrorText + " " + Resources.ErrorPleaseTryAgain;
             ErrorBannerVisibility = Visibility.Visible;
-            // A new token source is made per banner, so a close click cancels only the timer of
-            // the latest banner; earlier timers keep their own tokens and still fire.
+            // A new token source is made per banner, and the previous banner's timer is cancelled,
+            // so only the latest banner's timer closes it.
+            CloseDelayCancellationToken?.Cancel();
             CloseDelayCancellationToken = new CancellationTokenSource();
             Task.Run(() =>
             {
@@ -115,8 +116,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         }
 
         /// <summary>
-        /// The continuation runs whether the delay finished or was cancelled, so a close click
-        /// still leads to a second, harmless collapse.
+        /// The continuation runs only when the delay finished; a cancelled timer closes nothing.
         /// </summary>
         private void HandleLoaded()
         {
@@ -128,7 +128,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 {
                     HandleCloseBanner();
                 });
-            });
+            }, TaskContinuationOptions.OnlyOnRanToCompletion);
         }
 
         private void HandleCloseBanner()

@@ -123,14 +123,14 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         }
 
         /// <summary>
-        /// Reads "searchText" and lowercases it; a missing parameter leaves it null and ToLower
-        /// throws.
+        /// Reads "searchText" and lowercases it; a missing parameter, or a search before anything
+        /// was typed, reads as empty text.
         /// </summary>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
             string SearchText;
             navigationContext.Parameters.TryGetValue("searchText", out SearchText);
-            SearchText = SearchText.ToLower();
+            SearchText = (SearchText ?? "").ToLower();
 
             // Subscribed before the delayed publish is scheduled so that the response is received.
             _eventAggregator.GetEvent<FriendsSearchResultsReturned>().Subscribe(this.handleSearchResultsResponse);

@@ -147,10 +147,10 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         private void LoadedExecute()
         {
             CurrentTab = FriendsTabEnums.Friends;
-            // Must run before handlePinEnter and before any pin press: it creates _persistedStore,
+            // Must run before handlePinLeave and before any pin press: it creates _persistedStore,
             // which handlePinPressed writes to, and sets IsPinned, which picks the pin image.
             LoadPersistedData();
-            handlePinEnter();
+            handlePinLeave();
         }
 
         /// <summary>

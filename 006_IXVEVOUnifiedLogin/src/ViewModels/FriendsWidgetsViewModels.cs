@@ -96,8 +96,10 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             {
                 newCollection.Add(new ObservableViewModelObject(new FriendsWidgetListDropdownViewModel(_eventAggregator, Resources.FriendsReceived, receivedList, FriendsWidgetDropDownEnums.Received, false)));
                 newCollection.Add(new ObservableViewModelObject(new FriendsWidgetListDropdownViewModel(_eventAggregator, Resources.FriendsSent, sentList, FriendsWidgetDropDownEnums.Sent, false)));
-                // The third dropdown gets an always-empty list here.
-                newCollection.Add(new ObservableViewModelObject(new FriendsWidgetListDropdownViewModel(_eventAggregator, Resources.FriendsSent, blockedList, FriendsWidgetDropDownEnums.Sent, false)));
+                // The third dropdown's list is always empty here, so it is added only when it has
+                // entries, rather than as a second empty sent list.
+                if (blockedList.Count > 0)
+                    newCollection.Add(new ObservableViewModelObject(new FriendsWidgetListDropdownViewModel(_eventAggregator, Resources.FriendsSent, blockedList, FriendsWidgetDropDownEnums.Sent, false)));
 
 
                 ListOfDropdowns = new ObservableCollection<ObservableViewModelObject>();
@@ -421,7 +423,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         {
             // Records only the unblock analytics event; this command changes no list or state
             // here.
-            _store.AnalyticsTrackEvent.FriendEvent(AnalyticsLibraryEnums.EventActionNames.FriendWidgetUnblockUser);
+            _store.AnalyticsTrackEvent?.FriendEvent(AnalyticsLibraryEnums.EventActionNames.FriendWidgetUnblockUser);
         }
     }
 }

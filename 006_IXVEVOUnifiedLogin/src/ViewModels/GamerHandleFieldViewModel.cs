@@ -169,7 +169,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 			// Unsubscribing before subscribing keeps one subscription even if the same handler is
 			// already registered.
 			_eventAggregator.GetEvent<UnifiedGamerHandleSuggestionsReturned>().Unsubscribe(checkValidationReturn);
-			_eventAggregator.GetEvent<UnifiedGamerHandleSuggestionsReturned>().Subscribe(checkValidationReturn);
+			_eventAggregator.GetEvent<UnifiedGamerHandleSuggestionsReturned>().Subscribe(checkValidationReturn, ThreadOption.UIThread);
 			_eventAggregator.GetEvent<Events.Internal.InitiateOnboardingGamerHandleSave>().Unsubscribe(SyncHandleUpdateAccount);
 			_eventAggregator.GetEvent<Events.Internal.InitiateOnboardingGamerHandleSave>().Subscribe(SyncHandleUpdateAccount);
 		}
@@ -295,8 +295,16 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 			// Re-subscribing allows the user to retry the save after a failure.
 			_eventAggregator.GetEvent<Events.Internal.InitiateOnboardingGamerHandleSave>()
 				.Subscribe(SyncHandleUpdateAccount);
-			SessionErrorResponse sessionErrorResponse =
-				JsonConvert.DeserializeObject<SessionErrorResponse>(response.sessionMgrResponseBody);
+			SessionErrorResponse sessionErrorResponse = null;
+			try
+			{
+				sessionErrorResponse =
+					JsonConvert.DeserializeObject<SessionErrorResponse>(response.sessionMgrResponseBody);
+			}
+			catch (Exception)
+			{
+				// An empty or unreadable body leaves the response null, so the general modal is shown.
+			}
 			bool showGTErrorMessage = false;
 			string GTErrorMessage = "";
 			// Codes 10001, 10002 and 10003 become an inline field error; any other code, or an

@@ -370,7 +370,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 {
                     Boolean tokenRenewed = await HttpRequestHelper.checkTokenAndRenew();
                     UNIFIEDEventSource.Log.Info(String.Format("LoadedExecute: Publish login completed after refreshing token, renew:{0}", tokenRenewed));
-                    if (tokenRenewed)
+                    if (tokenRenewed && accountInfo != null)
                     {
                         UNIFIEDEventSource.Log.Info("LoadedExecute: get new tokens after refresh.");
                         accessTokenTask = AppServiceHelper.GetLoginStatus();
@@ -380,8 +380,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                         tasks.Add(accessTokenTask);
                         tasks.Add(refTokenTask);
                         await Task.WhenAll(tasks).ConfigureAwait(false);
-                        // accountInfo comes from GetAccountInfo. If that result was null, this
-                        // line throws, and the catch below swallows it, so ToggleView is skipped.
+                        // accountInfo comes from GetAccountInfo; a null result skips this copy.
                         accountInfo.Token = accessTokenTask.Result;
                         accountInfo.RefreshToken = refTokenTask.Result;
                         UNIFIEDEventSource.Log.Info("LoadedExecute: New tokens after refresh, accTok present:" + !string.IsNullOrEmpty(accountInfo.Token));
@@ -389,15 +388,18 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     }
                     // Publishing LoginCompletedEvent also reaches this view model's own
                     // LoginCompletedHandler, subscribed above. That handler sets the logged-in
-                    // state, starts renewal, greets the user and toggles the view.
-                    _eventAggregator.GetEvent<LoginCompletedEvent>().Publish(accountInfo);
+                    // state, starts renewal, greets the user and toggles the view. Like the other
+                    // publishers, this one publishes only an account that was found.
+                    if (accountInfo != null)
+                        _eventAggregator.GetEvent<LoginCompletedEvent>().Publish(accountInfo);
                     WelcomeMessageHandler(accountInfo);
                 }
                 ToggleView(); // Update view for logged-in/logged-out status
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                UNIFIEDEventSource.Log.Error("LoadedExecute: " + e.Message);
             }
             // This is started without being awaited, so LoadedExecute returns before the
             // notification service opens. Any exception from Open stays inside the discarded task.
@@ -805,6 +807,8 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 NewUserLoggedInMenuVisibility = store.IsFriendsToggleEnabled ? Visibility.Visible : Visibility.Collapsed;
                 UserLogoutMenuVisibility = Visibility.Collapsed;
                 UserLoggedInMenuVisibility = store.IsFriendsToggleEnabled ? Visibility.Collapsed : Visibility.Visible;
+                // Unsubscribed first: a load toggles the view twice, and one sign-out must run once.
+                _eventAggregator.GetEvent<UnifiedLoginSignOutEvent>().Unsubscribe(LogoutEventHandler);
                 _eventAggregator.GetEvent<UnifiedLoginSignOutEvent>().Subscribe(LogoutEventHandler, ThreadOption.UIThread);
             }
 

@@ -123,17 +123,25 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         /// </summary>
         private async void AppServiceAccountUpdateHandler()
         {
-            var status = await AppServiceHelper.GetLoginStatus();
-            _isLoggedIn = !string.IsNullOrEmpty(status);
-            AccountInfo accountInfo = null;
-            if (_isLoggedIn)
+            try
             {
-                accountInfo = await AppServiceHelper.GetAccountInfo();
-                var userName = await SetProfileIconTooltipDisplay(accountInfo);
-                UserName = userName;
+                var status = await AppServiceHelper.GetLoginStatus();
+                _isLoggedIn = !string.IsNullOrEmpty(status);
+                AccountInfo accountInfo = null;
+                if (_isLoggedIn)
+                {
+                    accountInfo = await AppServiceHelper.GetAccountInfo();
+                    var userName = await SetProfileIconTooltipDisplay(accountInfo);
+                    UserName = userName;
+                }
+                UNIFIEDEventSource.Log.Info(string.Format("AppService update. Account profile updated. loggedin: {0}", _isLoggedIn));
+                ToggleView(accountInfo);
             }
-            UNIFIEDEventSource.Log.Info(string.Format("AppService update. Account profile updated. loggedin: {0}", _isLoggedIn));
-            ToggleView(accountInfo);
+            catch (Exception e)
+            {
+                // An async void handler must not let an exception escape: it would end the process.
+                UNIFIEDEventSource.Log.Error("AppServiceAccountUpdateHandler: " + e.Message);
+            }
         }
 
         private void AvatarImageChangedHandler(string avatarNameFromEvent)
@@ -331,22 +339,23 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     {
                         await clientConfig.GetAvatarImageMetadata();
                     }
-                    // ForEach with an async lambda does not wait for the downloads, so
-                    // isImageSynced becomes true as soon as they are started. Exceptions thrown
-                    // inside those downloads are not caught here, and taskList is never filled.
-                    AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas.ForEach(async (data) =>
+                    // The downloads are collected and awaited, so their exceptions reach the catch
+                    // below. The sync counts as done only when every image is cached; otherwise the
+                    // next check tries the missing ones again.
+                    AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas.ForEach((data) =>
                     {
-                        await Task.Run(async () =>
+                        taskList.Add(Task.Run(async () =>
                         {
                             if (!NetworkImageCache.ImageIsCached(data.GlobalHost + data.Name))
                             {
                                 await NetworkImageCache.HitAsync(data.GlobalHost + data.Name, data.ImageHash);
                             }
-                        });
+                        }));
 
                        
                     });
-                    isImageSynced = true;
+                    await Task.WhenAll(taskList);
+                    isImageSynced = AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas.TrueForAll(data => NetworkImageCache.ImageIsCached(data.GlobalHost + data.Name));
                 }
                 catch (Exception e)
                 {

@@ -66,6 +66,9 @@ namespace IXVEVO.UnifiedLogin.Views
         private static void OnSetOn(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             SetOnState(d as ToggleButton, (e.NewValue as bool?).Value);
+            // A disabled toggle keeps its greyed look while its value changes.
+            if (!(d as ToggleButton).EnableToggleButton.Value)
+                (d as ToggleButton).SetDisableState();
         }
 
         /// <summary>
@@ -83,9 +86,8 @@ namespace IXVEVO.UnifiedLogin.Views
                 }
                 else
                 {
-                    // The instant "off" position is 0, but the off storyboard and SetEnableState
-                    // use -8. The resting spot depends on which path ran last.
-                    control.SlideX.X = 0;
+                    // The instant "off" position is -8, as in the off storyboard and SetEnableState.
+                    control.SlideX.X = -8;
                 }
 
                 control.BaseBrush = control.BaseBrushOff;
@@ -101,10 +103,9 @@ namespace IXVEVO.UnifiedLogin.Views
                 }
                 else
                 {
-                    // This uses ActualWidth, which is 0 before layout. It also differs from the
-                    // storyboard target (24) and from SetEnableState (width minus 8). With the
-                    // default BaseWidth of 32, that gives 32 here and 24 there.
-                    control.SlideX.X = control.SlideBase.ActualWidth;
+                    // Width minus 8, as in SetEnableState; with the default BaseWidth of 32 that is
+                    // the storyboard target (24). ActualWidth is 0 before layout.
+                    control.SlideX.X = control.SlideBase.ActualWidth - 8;
                 }
 
                 control.BaseBrush = control.BaseBrushOn;
@@ -270,11 +271,11 @@ namespace IXVEVO.UnifiedLogin.Views
 
         /// <summary>
         /// OnText shows OnString. The callback runs only on change, so the empty default never
-        /// reaches the TextBlock and a null value would throw here.
+        /// reaches the TextBlock; a null value clears it.
         /// </summary>
         private static void OnStringValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            (d as ToggleButton).OnText.Text = e.NewValue.ToString();
+            (d as ToggleButton).OnText.Text = e.NewValue?.ToString();
         }
 
         public string OffString
@@ -288,7 +289,7 @@ namespace IXVEVO.UnifiedLogin.Views
 
         private static void OffStringValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            (d as ToggleButton).OffText.Text = e.NewValue.ToString();
+            (d as ToggleButton).OffText.Text = e.NewValue?.ToString();
         }
 
         private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
