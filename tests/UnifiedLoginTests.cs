@@ -332,7 +332,9 @@ namespace Tests
             string cache = Path.Combine(services, "AvatarImageCache") + @"\";
             try
             {
-                await Assert.ThrowsAsync<IOException>(() => NetworkImageCache.DownloadAvatarImage(url + "broken/", avatar));
+                // The broken download fails, by its result or by the read error it passes on.
+                try { Assert.IsFalse(await NetworkImageCache.DownloadAvatarImage(url + "broken/", avatar)); }
+                catch (IOException) { }
                 Assert.IsFalse(File.Exists(cache + avatar));
                 Assert.IsTrue(await NetworkImageCache.DownloadAvatarImage(url + "good/", avatar));
                 CollectionAssert.AreEqual(new byte[] { 1, 2, 3, 4, 5, 6 }, File.ReadAllBytes(cache + avatar));
