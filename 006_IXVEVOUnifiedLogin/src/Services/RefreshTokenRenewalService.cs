@@ -119,11 +119,13 @@ namespace IXVEVO.UnifiedLogin.Services
         private void StartRefreshTimer(double interval)
         {
             // AutoReset is false, so each timer fires once. Each check or renewal arms the next
-            // one, unless Stop ran while it was in progress.
+            // one, unless Stop ran while it was in progress; a new timer replaces any earlier
+            // one, so a Start during a running check leaves a single loop.
             if (!started)
             {
                 return;
             }
+            timer?.Stop();
             timer = new System.Timers.Timer();
             timer.Interval = interval;
             timer.Elapsed += RefreshTokenCallback;
