@@ -245,17 +245,17 @@ namespace IXVEVO.Omen.AnalyticsLibrary
         {
             try
             {
-                var clientId = Path.Combine(
+                var cachedClientIdPath = Path.Combine(
                     Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Packages",
                     "AD2F1837.OMENCommandCenter_v10z8vjag6ke6", "LocalCache", "Local", "HPOMEN", "cid.txt");
                 //if n/a use the local app data
-                var LocalAppDataClientId = Path.Combine(
+                var localAppDataClientIdPath = Path.Combine(
                     Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HpOmen", "cid.txt");
                 var resultId = string.Empty;
-                if (File.Exists(clientId))
-                    resultId = File.ReadAllText(clientId)?.Trim();
-                else if (File.Exists(LocalAppDataClientId))
-                    resultId = File.ReadAllText(LocalAppDataClientId)?.Trim();
+                if (File.Exists(cachedClientIdPath))
+                    resultId = File.ReadAllText(cachedClientIdPath)?.Trim();
+                else if (File.Exists(localAppDataClientIdPath))
+                    resultId = File.ReadAllText(localAppDataClientIdPath)?.Trim();
 
                 return resultId;
 
