@@ -66,13 +66,13 @@ namespace IXVEVO.OmenShareCommonLib
         public static Version CurrentPackageVersion()
         {
             // Package.Current throws when the process runs without package identity.
-            return VersionToString(Package.Current.Id.Version); 
+            return ToVersion(Package.Current.Id.Version); 
         }
 
         /// <summary>
         /// Converts a package version to a System.Version
         /// </summary>
-        public static Version VersionToString(PackageVersion v)
+        public static Version ToVersion(PackageVersion v)
         {
             return Version.Parse($"{v.Major}.{v.Minor}.{v.Build}.{v.Revision}");
         }
@@ -91,7 +91,7 @@ namespace IXVEVO.OmenShareCommonLib
             var package = Utility.GetPackage(packageName);
             if (package != null)
             {
-                return VersionToString(package.Id.Version);
+                return ToVersion(package.Id.Version);
             }
 
             return v;
