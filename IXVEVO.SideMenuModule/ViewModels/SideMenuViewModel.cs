@@ -97,24 +97,24 @@ namespace IXVEVO.SideMenuModule.ViewModels
         private ObservableCollection<IMenuItem> GetSideMenuTopButtonCollection()
         {
             //SideMenuTop集合
-            ObservableCollection<IMenuItem> MenuItemCollection1 = new ObservableCollection<IMenuItem>();
+            ObservableCollection<IMenuItem> topButtonCollection = new ObservableCollection<IMenuItem>();
             // The top section holds one default item with no name, command or style. Its
             // visibility is false, so the converter collapses it.
             MenuItem menuItem = new IXVEVO.SideMenuModule.Models.MenuItem();
-            MenuItemCollection1.Add(menuItem);
-            return MenuItemCollection1;
+            topButtonCollection.Add(menuItem);
+            return topButtonCollection;
         }
 
         private ObservableCollection<IMenuItem> GetSideMenuBottomButtonCollection()
         {
             //SideMenuBottom集合
-            ObservableCollection<IMenuItem> MenuItemCollection2 = new ObservableCollection<IMenuItem>();
+            ObservableCollection<IMenuItem> bottomButtonCollection = new ObservableCollection<IMenuItem>();
             // This first instance is replaced before use.
             MenuItem menuItem = new IXVEVO.SideMenuModule.Models.MenuItem();
 
             // Bottom_Help
             menuItem = new IXVEVO.SideMenuModule.Models.MenuItem() { MenuName = ButtonType.Help.ToString(), MenuData = Aurora.Properties.Resources.Text_Help, MenuCommand = SideMenuCommand.HelpButtonClickCommand, MenuStyle = this._resourceDictionary["SideMenuButtonStyle_Help"] as Style, MenuVisibility = SideMenuCommand.HelpButtonisSupport };
-            MenuItemCollection2.Add(menuItem);
+            bottomButtonCollection.Add(menuItem);
 
             //Bottom_About
             string appversion = "";
@@ -122,9 +122,9 @@ namespace IXVEVO.SideMenuModule.ViewModels
             // every rebuild.
             appversion = OmenShareCommonLib.Utility.GetVersion("AD2F1837.ZLumen").ToString();
             menuItem = new IXVEVO.SideMenuModule.Models.MenuItem() { MenuName = ButtonType.About.ToString(), MenuData = appversion, MenuCommand = SideMenuCommand.AboutButtonClickCommand, MenuStyle = this._resourceDictionary["SideMenuButtonStyle_About"] as Style, MenuVisibility = SideMenuCommand.AboutButtonisSupport };
-            MenuItemCollection2.Add(menuItem);
+            bottomButtonCollection.Add(menuItem);
 
-            return MenuItemCollection2;
+            return bottomButtonCollection;
         }
     }
 }
