@@ -61,10 +61,9 @@ namespace IXVEVO.SideMenuModule.Views
                 this.Resources.MergedDictionaries.Clear();
                 this.Resources.MergedDictionaries.Add(HCTDic);
                 // A new view model must be built after the dictionary swap, because styles are
-                // copied into the menu items when they are created. This local hides the field, so
-                // the field keeps the first instance.
-                SideMenuViewModel _SideMenuViewModel = new SideMenuViewModel(this.Resources);
-                this.DataContext = _SideMenuViewModel;
+                // copied into the menu items when they are created. Only the DataContext gets it,
+                // not the field, so the field keeps the first instance.
+                this.DataContext = new SideMenuViewModel(this.Resources);
             }
             else
             {
@@ -72,8 +71,7 @@ namespace IXVEVO.SideMenuModule.Views
                 DefaultDic.Source = new Uri(_DefaultthemeURI, UriKind.RelativeOrAbsolute);
                 this.Resources.MergedDictionaries.Clear();
                 this.Resources.MergedDictionaries.Add(DefaultDic);
-                SideMenuViewModel _SideMenuViewModel = new SideMenuViewModel(this.Resources);
-                this.DataContext = _SideMenuViewModel;
+                this.DataContext = new SideMenuViewModel(this.Resources);
             }
         }
     }
