@@ -217,7 +217,7 @@ namespace IXVEVO.Omen.AnalyticsLibrary
 
             var providerArgs = new AnalyticsProviderArgs(APP_ID, APP_NAME,
                 Application.ResourceAssembly.GetName().Version.ToString(), countryCodeFunc, isEmbargoFunc,
-                "UA-00000000-0", TimeSpan.FromSeconds(1), false, clientId, AnalyticsLibraryConstants.ProgramWidth, AnalyticsLibraryConstants.ProgramHeight,
+                AnalyticsProviderArgs.PRODUCTION_TRACKER_ID, TimeSpan.FromSeconds(1), false, clientId, AnalyticsLibraryConstants.ProgramWidth, AnalyticsLibraryConstants.ProgramHeight,
                 (int)SystemParameters.PrimaryScreenWidth, (int)SystemParameters.PrimaryScreenHeight, false,
                 Environment.OSVersion.ToString());
 
