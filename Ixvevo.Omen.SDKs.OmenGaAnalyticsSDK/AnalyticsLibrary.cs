@@ -214,8 +214,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
                 {
                     // A null assigned through the setter is turned back into an empty string the
                     // next time the value is read.
-                    var currentView = _currentView ?? (_currentView = string.Empty);
-                    return currentView;
+                    return _currentView ?? (_currentView = string.Empty);
                 }
             }
             set
@@ -240,8 +239,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
             {
                 lock (_viewLock)
                 {
-                    var previousView = _previousView ?? (_previousView = string.Empty);
-                    return previousView;
+                    return _previousView ?? (_previousView = string.Empty);
                 }
             }
         }

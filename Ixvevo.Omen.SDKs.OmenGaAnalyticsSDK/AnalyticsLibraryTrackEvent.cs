@@ -375,8 +375,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
         public static string GetModulesListAsString(HashSet<string> moduleList)
         {
             // If multiple loaded, we want to have gamestream shown.
-            var txt = string.Join(", ", moduleList.Select(module => module.Contains("IsenClientModuleModule") || module.Contains("IsenHostModuleModule") ? "GameStream" : module));
-            return txt;
+            return string.Join(", ", moduleList.Select(module => module.Contains("IsenClientModuleModule") || module.Contains("IsenHostModuleModule") ? "GameStream" : module));
         }
 
         public async Task HelpClick()
