@@ -265,7 +265,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK.Internal
             // avoids boxing the arguments when nobody is listening.
             if (IsEnabled())
             {
-                WriteEvent((int)eventId, messageArguments);
+                WriteEvent(eventId, messageArguments);
             }
         }
 
