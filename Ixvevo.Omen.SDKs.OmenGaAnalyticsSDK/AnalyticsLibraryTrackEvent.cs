@@ -95,7 +95,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             if (action == AnalyticsLibraryEnums.EventActionNames.SignInAttempt || action == AnalyticsLibraryEnums.EventActionNames.SignInResponse)
             {
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 61, autoSignIn ? "Yes" : "No");
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.AutoSignIn, autoSignIn ? "Yes" : "No");
             }
 
             if ((label == AnalyticsLibraryEnums.EventLabelNames.success && action == AnalyticsLibraryEnums.EventActionNames.SignInResponse) || action == AnalyticsLibraryEnums.EventActionNames.SignUpResponse)
@@ -674,7 +674,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
                 string eventId = Guid.NewGuid().ToString();
                 // Slot 77 takes the role argument. Slot 60, the payload-source role, takes the
                 // library's CurrentRole instead, so the two can differ.
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 77, role.ToString());
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.EventRole, role.ToString());
                 SetHostIdCustomDimension(eventId, hostId);
                 SetClientIdCustomDimension(eventId, clientId);
                 SetPayloadSourceRoleCustomDimension(eventId, _analyticsLibrary.Value.CurrentRole);
@@ -752,7 +752,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             if (isLoggedIn != null)
             {
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 91, isLoggedIn.Value ? "True" : "False");
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.IsLoggedIn, isLoggedIn.Value ? "True" : "False");
             }
 
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.NAV, AnalyticsLibraryEnums.EventActionNames.LaunchModule, "Rewards").ConfigureAwait(continueOnCapturedContext: false);
@@ -803,7 +803,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
             // GetModulesListAsString already returns one string. The outer Join over it rejoins
             // its characters with ", ".
             var txt = string.Join(", ", GetModulesListAsString(_analyticsLibrary.Value.GetTotalModulesCopy()));
-            _analyticsLibrary.Value.SetCustomDimension(eventId, 5, txt, true);
+            _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.ModuleAvailabilityTag, txt, true);
         }
 
         public async Task TrackHomeClicked(AnalyticsLibraryEnums.EventActionNames click, string moduleName = "/Shell")
@@ -890,7 +890,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             if (isLoggedIn != null)
             {
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 91, isLoggedIn.Value ? "True" : "False");
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.IsLoggedIn, isLoggedIn.Value ? "True" : "False");
             }
 
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.HomePage, AnalyticsLibraryEnums.EventActionNames.HeroCardClicked, cardContentName).ConfigureAwait(continueOnCapturedContext: false);
@@ -902,7 +902,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             if (isLoggedIn != null)
             {
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 91, isLoggedIn.Value ? "True" : "False");
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.IsLoggedIn, isLoggedIn.Value ? "True" : "False");
             }
 
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.HomePage, AnalyticsLibraryEnums.EventActionNames.DynamicCardClicked, cardContentName).ConfigureAwait(continueOnCapturedContext: false);
@@ -914,7 +914,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             if (isLoggedIn != null)
             {
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 91, isLoggedIn.Value ? "True" : "False");
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.IsLoggedIn, isLoggedIn.Value ? "True" : "False");
             }
 
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.HomePage, AnalyticsLibraryEnums.EventActionNames.MyStuffCardClicked, moduleName).ConfigureAwait(continueOnCapturedContext: false);
@@ -999,7 +999,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
         {
             // The outer Join over the returned string rejoins its characters with ", ".
             var txt = string.Join(", ", GetModulesListAsString(_analyticsLibrary.Value.GetLoadedModulesCopy()));
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 6, txt, true);
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.ModuleLoadedTag, txt, true);
         }
 
         /// <summary>
@@ -1014,7 +1014,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
             if (!string.IsNullOrEmpty(version))
             {
-                _analyticsLibrary.Value.SetCustomDimension(eventId, 81, version);
+                _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.MobalyticsVersion, version);
             }
             SetModuleCustomDimension(eventId, moduleName);
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.GameCoaching, action, label).ConfigureAwait(continueOnCapturedContext: false);
@@ -1078,7 +1078,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
         {
             string eventId = Guid.NewGuid().ToString();
             string labelValue = isMobile ? AnalyticsLibraryEnums.EventLabelNames.Mobile.ToString() : AnalyticsLibraryEnums.EventLabelNames.PC.ToString();
-            _analyticsLibrary.Value.SetCustomDimension(eventId, 83, labelValue);
+            _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.RewardsLocation, labelValue);
             SetModuleCustomDimension(eventId, moduleName);
             await TrackEvent(eventId, AnalyticsLibraryEnums.EventCategoryNames.Rewards, AnalyticsLibraryEnums.EventActionNames.RewardChallengeLocationSource, labelValue).ConfigureAwait(continueOnCapturedContext: false);
         }
@@ -1165,32 +1165,32 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
 
         private void SetClientIdCustomDimension(string trackId, string clientId)
         {
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 59, clientId);
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.ClientID, clientId);
         }
 
         private void SetHostIdCustomDimension(string trackId, string hostId)
         {
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 58, hostId);
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.HostID, hostId);
         }
 
         private void SetModuleCustomDimension(string trackId, string moduleName)
         {
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 19, moduleName);
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.ModuleName, moduleName);
         }
 
         private void SetLoggedInCustomDimension(string trackId, bool isLoggedIn)
         {
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 91, isLoggedIn ? "True" : "False");
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.IsLoggedIn, isLoggedIn ? "True" : "False");
         }
 
         private void SetPayloadSourceRoleCustomDimension(string trackId, string role)
         {
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 60, role);
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.PayloadSourceRole, role);
         }
 
         private void SetStreamExitModeCustomDimension(string trackId, string streamExitMode)
         {
-            _analyticsLibrary.Value.SetCustomDimension(trackId, 65, streamExitMode);
+            _analyticsLibrary.Value.SetCustomDimension(trackId, (int)AnalyticsLibraryEnums.CustomDimensionNames.StreamExitMode, streamExitMode);
         }
 
         /// <summary>
@@ -1236,11 +1236,11 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
         /// </summary>
         private void StreamStarted(string eventId)
         {
-            _analyticsLibrary.Value.SetCustomDimension(eventId, 62, _analyticsLibrary.Value.IsenImmersive ? "Immersive_On" : "Immersive_Off");
-            _analyticsLibrary.Value.SetCustomDimension(eventId, 70, _analyticsLibrary.Value.IsenFullScreen ? "Fullscreen_On" : "Fullscreen_Off");
+            _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.ImmersiveMode, _analyticsLibrary.Value.IsenImmersive ? "Immersive_On" : "Immersive_Off");
+            _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.FullScreenMode, _analyticsLibrary.Value.IsenFullScreen ? "Fullscreen_On" : "Fullscreen_Off");
             // Slot 63 depends on IsenFullScreen, as slot 70 does, so both slots always agree on
             // fullscreen state within one event.
-            _analyticsLibrary.Value.SetCustomDimension(eventId, 63, _analyticsLibrary.Value.IsenFullScreen ? $"{_analyticsLibrary.Value.ScreenWidth}*{_analyticsLibrary.Value.ScreenHeight}" : "x*x");
+            _analyticsLibrary.Value.SetCustomDimension(eventId, (int)AnalyticsLibraryEnums.CustomDimensionNames.GameWindowSize, _analyticsLibrary.Value.IsenFullScreen ? $"{_analyticsLibrary.Value.ScreenWidth}*{_analyticsLibrary.Value.ScreenHeight}" : "x*x");
             _analyticsLibrary.Value.StreamStarted = true;
         }
 
