@@ -27,7 +27,7 @@ namespace Ixvevo.Omen.SDKs.OmenGaAnalyticsSDK
         /// Everything else, including tests, logs with isProduction false.
         /// </summary>
         public AnalyticsLibrary(AnalyticsLibraryArgs args, IAnalyticsLibrarySlab analyticsLibrarySlab)
-            : this(args, analyticsLibrarySlab, isProduction: string.Equals("UA-00000000-0", args.ProviderArgs.TrackerId))
+            : this(args, analyticsLibrarySlab, isProduction: string.Equals(AnalyticsProviderArgs.PRODUCTION_TRACKER_ID, args.ProviderArgs.TrackerId))
         {
             if (string.IsNullOrEmpty(args.AnalyticsFolderPath)) throw new ArgumentException("You must supply an Analytics Folder Path");
 
