@@ -247,10 +247,9 @@ namespace Aurora_test_ui
                         {
                             await Dispatcher.InvokeAsync(() =>
                             {
-                                Window mainwindow;
-                                var _w = mainwindow = Current.MainWindow;
-                                if (_w == null) { return; }
-                                _w.BringToForeground();
+                                var mainWindow = Current.MainWindow;
+                                if (mainWindow == null) { return; }
+                                mainWindow.BringToForeground();
                             });
                         }
                     }

@@ -80,12 +80,11 @@ namespace ZLightSpace_ui
        {
            // Keep lets the first registration of a service win over later ones; tracked transients
            // are disposed with the container.
-           var container = new Container(
+           return new Container(
                Rules.Default
                    .WithAutoConcreteTypeResolution()
                    .WithDefaultIfAlreadyRegistered(IfAlreadyRegistered.Keep)
                    .WithTrackingDisposableTransients());
-           return container;
        }
     }
 }

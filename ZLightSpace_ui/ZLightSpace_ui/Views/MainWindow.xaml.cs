@@ -357,8 +357,7 @@ namespace ZLightSpace_ui.Views
 
         private void MainWindow_ContentRendered(object sender, EventArgs e)
         {
-            var _object = Application.Current.Properties[LaunchArgs.StartupStopwatch];
-            var startupStopwatch = _object as System.Diagnostics.Stopwatch;
+            var startupStopwatch = Application.Current.Properties[LaunchArgs.StartupStopwatch] as System.Diagnostics.Stopwatch;
             // Without the startup stopwatch in the application properties, neither the launch log
             // nor the analytics event is sent.
             if (null != startupStopwatch)

@@ -134,9 +134,7 @@ namespace ZLightSpace_ui.Views
 
         public static TWindow ShowSplashErrorDialog<TWindow>(Func<TWindow> windowFactoryFunc) where TWindow : Window
         {
-            TWindow value = null;
-
-            return value;
+            return null;
         }
         
     }
