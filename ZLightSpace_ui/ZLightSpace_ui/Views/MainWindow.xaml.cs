@@ -376,7 +376,7 @@ namespace ZLightSpace_ui.Views
 
                     try
                     {
-                        decimal availableCPU = 0, totalCPU = 0;
+                        decimal availableMemory = 0, totalMemory = 0;
 
                         using (ManagementObjectSearcher objectSearch = new ManagementObjectSearcher("select LoadPercentage from Win32_Processor"))
                         using (ManagementObjectCollection objectCollection = objectSearch.Get())
@@ -402,11 +402,11 @@ namespace ZLightSpace_ui.Views
 
                                 if (free != null)
                                 {
-                                    availableCPU = ulong.Parse(free.ToString());
+                                    availableMemory = ulong.Parse(free.ToString());
                                 }
                                 if (total != null)
                                 {
-                                    totalCPU = ulong.Parse(total.ToString());
+                                    totalMemory = ulong.Parse(total.ToString());
                                 }
                             }
                         }
@@ -415,13 +415,13 @@ namespace ZLightSpace_ui.Views
                         // values were read and are non-zero; WMI reports both in kilobytes.
                         // Example: free 4,000,000 and total 16,000,000 gives
                         // (12,000,000/16,000,000)*100 = 75.
-                        if (availableCPU != 0 && totalCPU != 0)
+                        if (availableMemory != 0 && totalMemory != 0)
                         {
-                            var percentUsed = ((totalCPU - availableCPU) / totalCPU) * 100m;
+                            var percentUsed = ((totalMemory - availableMemory) / totalMemory) * 100m;
                             startupMessageBuilder
                                 .Append(" RAM:")
-                                .AppendFormat(" Free={0}", availableCPU.ToString())
-                                .AppendFormat(" Total={0}", totalCPU.ToString())
+                                .AppendFormat(" Free={0}", availableMemory.ToString())
+                                .AppendFormat(" Total={0}", totalMemory.ToString())
                                 .AppendFormat(" Percent={0:##}%", percentUsed);
                         }
                     }
