@@ -44,13 +44,13 @@ namespace ZLightSpace_ui
         {
             // -1 covers a missing key, and a missing value converts to 0; both read as not
             // accepted.
-            int k = -1;
+            int regvalue = -1;
             using RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey);
             if (key != null)
             {
-                k = Convert.ToInt32(key.GetValue(keyname));
+                regvalue = Convert.ToInt32(key.GetValue(keyname));
             }
-            if (k == 1)
+            if (regvalue == 1)
             {
                 return true;
             }
