@@ -722,7 +722,7 @@ namespace ZLightSpace_ui.Views
                 statusCode = crypter.DecryptString(key, statusCode);
                 // Any status other than "200", or a feature value other than exactly "true", means
                 // the button is not offered.
-                if (statusCode == "200")//200 means true, 500 means faluse
+                if (statusCode == Constants.SUCCESS_OK)//200 means true, 500 means faluse
                 {
                     var rewardsSupported = response.Message["REWARDS"] as string;
                     rewardsSupported = crypter.DecryptString(key, rewardsSupported);
@@ -757,7 +757,7 @@ namespace ZLightSpace_ui.Views
                 var response = await inventoryService.SendMessageAsync(RequestMessage);
                 var statusCode = response?.Message["Status"] as string;
                 statusCode = crypter.DecryptString(key, statusCode);
-                if (statusCode == "200")//200 means true, 500 means faluse
+                if (statusCode == Constants.SUCCESS_OK)//200 means true, 500 means faluse
                 {
                     var coachingSupported = response.Message["COACHING"] as string;
                     coachingSupported = crypter.DecryptString(key, coachingSupported);
@@ -792,7 +792,7 @@ namespace ZLightSpace_ui.Views
                 var response = await inventoryService.SendMessageAsync(RequestMessage);
                 var statusCode = response?.Message["Status"] as string;
                 statusCode = crypter.DecryptString(key, statusCode);
-                if (statusCode == "200")//200 means true, 500 means faluse
+                if (statusCode == Constants.SUCCESS_OK)//200 means true, 500 means faluse
                 {
                     var reamoteplaySupported = response.Message["REMOTEPLAY"] as string;
                     reamoteplaySupported = crypter.DecryptString(key, reamoteplaySupported);
@@ -901,7 +901,7 @@ namespace ZLightSpace_ui.Views
                 var response = await inventoryService.SendMessageAsync(RequestMessage);
                 var statusCode = crypter.DecryptString(key, response?.Message["Status"] as string);
 
-                if (statusCode == "200")
+                if (statusCode == Constants.SUCCESS_OK)
                 {
                     var embargoValue = crypter.DecryptString(key, response?.Message["EMBARGO"] as string);
                     // Only the exact string "true" counts as embargoed.
@@ -939,7 +939,7 @@ namespace ZLightSpace_ui.Views
                     var response = await inventoryService.SendMessageAsync(RequestMessage);
                     var statusCode = crypter.DecryptString(key, response?.Message["Status"] as string);
 
-                    if (statusCode == "200")
+                    if (statusCode == Constants.SUCCESS_OK)
                     {
                         var countryCodeValue = response.Message["COUNTRYCODE"] as string;
                         countryCodeValue = crypter.DecryptString(key, countryCodeValue);
