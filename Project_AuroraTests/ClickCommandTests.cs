@@ -27,13 +27,13 @@ namespace Project_AuroraTests
         }
 
         [TestMethod]
-        public void TesCanExecutet()
+        public void TestCanExecute()
         {
             this._clickCommand.CanExecute(null);
         }
 
         [TestMethod]
-        public void TesExecute()
+        public void TestExecute()
         {
             // A null parameter must be accepted without throwing.
             this._clickCommand.Execute(null);
