@@ -980,7 +980,7 @@ namespace ZLightSpace_ui.Views
 
                 var response = await inventoryService.SendMessageAsync(RequestMessage);
                 var statusCode = crypter.DecryptString(key, response?.Message["Status"] as string);
-                if (statusCode == "200")
+                if (statusCode == Constants.SUCCESS_OK)
                 {
                     var gaValue = crypter.DecryptString(key, response?.Message["GA"] as string);
                     _gaSupport = gaValue.Equals("true");
