@@ -106,7 +106,7 @@ namespace IXVEVO.UnifiedLogin.DPI
             {
                 // Setting Topmost on and then off brings the dialog to the front without leaving
                 // it always on top.
-                var window = (Window)(DialogWindow)_dialogElement.Parent;
+                var window = (DialogWindow)_dialogElement.Parent;
                 window.Topmost = true;
                 window.Topmost = false;
             }

@@ -669,7 +669,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         var data = new StreamReader(response.GetResponseStream()).ReadToEnd();
                         if (data.Length > 0)
                         {
-                            builder.Logger?.LogReponse((HttpRequestBuilder)builder, response.Headers, responseCode, "Response: " + data, HttpLogLevel.Info);
+                            builder.Logger?.LogReponse(builder, response.Headers, responseCode, "Response: " + data, HttpLogLevel.Info);
                             if (returnType == typeof(string))
                             {
                                 // For string results, the raw text is returned without JSON

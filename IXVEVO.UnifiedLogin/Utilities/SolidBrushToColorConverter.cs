@@ -20,7 +20,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 return Colors.Transparent;
             }
 
-            return ((SolidColorBrush)value).Color;
+            return brush.Color;
         }
 
         /// <inheritdoc/>
