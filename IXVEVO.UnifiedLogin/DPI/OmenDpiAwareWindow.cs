@@ -67,7 +67,6 @@ namespace IXVEVO.UnifiedLogin.DPI
 
         protected virtual void SystemEvents_DisplaySettingsChanged(object sender, EventArgs eventArgs)
         {
-            var hWnd = WindowHandle;
             DpiScale winDpiScale = VisualTreeHelper.GetDpi(this);
             UpdateLayout(winDpiScale);
         }

@@ -562,7 +562,6 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
         private static T SendDataToServer<T>(HttpRequestBuilder requestBuilder, out HttpStatusCode statusCode, byte[] body = null)
         {
-            HttpStatusCode responseCode = HttpStatusCode.Unused;
             string accessToken = "";
             string refreshToken = "";
             AuthProvider authP = null;
