@@ -138,9 +138,9 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     {
                         // LOGIN_STATUS is compared against "loggedIn". That is the same text
                         // SetLoginStatus and LoginStatusUpdateNotification send.
-                        var tempLoginResult = responseFromPC.Message["LOGIN_STATUS"] as string;
-                        tempLoginResult = crypter.DecryptString(key, tempLoginResult);
-                        if (tempLoginResult == "loggedIn")
+                        var loginState = responseFromPC.Message["LOGIN_STATUS"] as string;
+                        loginState = crypter.DecryptString(key, loginState);
+                        if (loginState == "loggedIn")
                         {
                             loginResult = responseFromPC.Message["SESSION_TOKEN"] as string;
                         }
@@ -151,14 +151,14 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         loginResult = crypter.DecryptString(key, loginResult);
                         // A logged-in state with an empty token is treated like logged out: the
                         // caller gets string.Empty and the state is only logged.
-                        if (tempLoginResult == "loggedIn" && loginResult != string.Empty)
+                        if (loginState == "loggedIn" && loginResult != string.Empty)
                         {
                             return loginResult;
                         }
                         else
                         {
                             // Logs only whether the token was empty, never the token itself.
-                            UNIFIEDEventSource.Log.Info("GetLoginStatus successful. LoginState:" + tempLoginResult + ", token empty:" + string.IsNullOrEmpty(loginResult));
+                            UNIFIEDEventSource.Log.Info("GetLoginStatus successful. LoginState:" + loginState + ", token empty:" + string.IsNullOrEmpty(loginResult));
                         }
                     }
                     else
@@ -986,12 +986,12 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         var currWeChatRes = responseFromPC.Message["WECHATSTATUS"] as string;
                         currWeChatRes = crypter.DecryptString(key, currWeChatRes);
                         // bool.TryParse ignores case and surrounding whitespace, so "True" and "
-                        // true " both count as enabled. Unparseable text leaves tempBool false.
-                        bool.TryParse(currWeChatRes, out bool tempBool);
+                        // true " both count as enabled. Unparseable text leaves isEnabled false.
+                        bool.TryParse(currWeChatRes, out bool isEnabled);
                         UNIFIEDEventSource.Log.Info("GetWeChatStatusFromAppService read weChatResponse:" + currWeChatRes);
                         // The empty check repeats what TryParse already ensures, since an empty
                         // string never parses as true.
-                        if (!string.IsNullOrEmpty(currWeChatRes) && tempBool)
+                        if (!string.IsNullOrEmpty(currWeChatRes) && isEnabled)
                         {
                             weChatRes = true;
                         }
@@ -1056,9 +1056,9 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     {
                         var currFriendsToggleRes = responseFromPC.Message["FRIENDSTOGGLE"] as string;
                         currFriendsToggleRes = crypter.DecryptString(key, currFriendsToggleRes);
-                        bool.TryParse(currFriendsToggleRes, out bool tempBool);
+                        bool.TryParse(currFriendsToggleRes, out bool isEnabled);
                         UNIFIEDEventSource.Log.Info("GetFriendsToggleFromAppService read friendsToggleResponse:" + currFriendsToggleRes);
-                        if (!string.IsNullOrEmpty(currFriendsToggleRes) && tempBool)
+                        if (!string.IsNullOrEmpty(currFriendsToggleRes) && isEnabled)
                         {
                             friendsToggleRes = true;
                         }

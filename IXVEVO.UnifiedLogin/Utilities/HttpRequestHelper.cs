@@ -115,7 +115,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             String Url = settingsManager.SessionManagementTokenUrl.URL;
             HttpRequestBuilder builder;
 
-            StringBuilder getMultipleTypes = new StringBuilder();
+            StringBuilder bodyBuilder = new StringBuilder();
             HPIDClientConfig clientConfig = new HPIDClientConfig(new CommonStore().CurrentServerStack, "us", "en", false);
 
             // StackFrame(1) logs the calling method's name, to trace which path triggered a
@@ -164,10 +164,10 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
                 // The body is form-encoded in the order grant_type, refresh_token, client_id. This
                 // matches the content type set above.
-                getMultipleTypes.Append("grant_type").Append("=").Append("refresh_token").Append("&");
-                getMultipleTypes.Append("refresh_token").Append("=").Append(refTok).Append("&");
-                getMultipleTypes.Append("client_id").Append("=").Append(TokenClientID);
-                body = Encoding.UTF8.GetBytes(getMultipleTypes.ToString());
+                bodyBuilder.Append("grant_type").Append("=").Append("refresh_token").Append("&");
+                bodyBuilder.Append("refresh_token").Append("=").Append(refTok).Append("&");
+                bodyBuilder.Append("client_id").Append("=").Append(TokenClientID);
+                body = Encoding.UTF8.GetBytes(bodyBuilder.ToString());
                 try
                 {
                     var httpRequest = GetHttpWebRequest(builder);
@@ -741,17 +741,17 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         {
                             //1.	Create Gamertag may need special handling to display proper error messages to user
                             //2.  erroer code 118 return for 400 while OC Update Full name  
-                            string responseString1 = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
-                            requestBuilder.Logger?.LogReponse(requestBuilder, httpResponse.Headers, responseCode, "Response: " + responseString1, HttpLogLevel.Info);
+                            string errorResponseString = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
+                            requestBuilder.Logger?.LogReponse(requestBuilder, httpResponse.Headers, responseCode, "Response: " + errorResponseString, HttpLogLevel.Info);
                             var returnType = typeof(T);
                             if (returnType == typeof(string))
                             {
                                 //if generic type to return is string, no json parsing is required.
-                                return (T)Convert.ChangeType(responseString1, returnType);
+                                return (T)Convert.ChangeType(errorResponseString, returnType);
                             }
                             else
                             {
-                                return JsonConvert.DeserializeObject<T>(responseString1);
+                                return JsonConvert.DeserializeObject<T>(errorResponseString);
                             }
                         }
                         
@@ -1212,10 +1212,10 @@ namespace IXVEVO.UnifiedLogin.Utilities
                     foreach (FilePart part in parser.Files)
                     {
                         string fileName = part.FileName;
-                        string filePath1 = pathToFile + "\\" + fileName;
+                        string filePath = pathToFile + "\\" + fileName;
                         // Part names come from the server. A name such as "..\x" resolves outside
                         // pathToFile and is skipped rather than written.
-                        if (!IsPathInsideFolder(pathToFile, filePath1))
+                        if (!IsPathInsideFolder(pathToFile, filePath))
                         {
                             requestBuilder.Logger?.Info("Skipping file with invalid name: " + fileName);
                             continue;
@@ -1224,12 +1224,12 @@ namespace IXVEVO.UnifiedLogin.Utilities
                         // writing, so stale content is not appended to.
                         if (fileNames.Contains(fileName))
                         {
-                            File.Delete(filePath1);
+                            File.Delete(filePath);
                             fileNames.RemoveAll(x => x == fileName);
                         }
                         // Append mode means that parts repeating a name already handled are
                         // concatenated into one file.
-                        using (FileStream fs = File.Open(filePath1, FileMode.Append, FileAccess.Write))
+                        using (FileStream fs = File.Open(filePath, FileMode.Append, FileAccess.Write))
                         {
                             Stream dataStream = part.Data;
                             dataStream.CopyTo(fs);

@@ -66,7 +66,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
         /// </summary>
         public static Boolean portChecker(IDialogService dialogService)
         {
-            var flag = true;
+            var freePortFound = true;
 
 
             // A port with value 0 is free and one with value 1 is in use. A duplicate port in the
@@ -93,15 +93,15 @@ namespace IXVEVO.UnifiedLogin.Utilities
             {
                 if(port.Value == 0)
                 {
-                    flag = true;
+                    freePortFound = true;
                     break;
                 }
                 else
                 {
-                    flag = false;
+                    freePortFound = false;
                 }
             }
-            if (!flag)
+            if (!freePortFound)
             {
                 DialogParameters oParameter = new DialogParameters();
                 oParameter.Add("ErrorMessage", Properties.Resources.LoginUnavailablePorts);
@@ -109,7 +109,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
                dialogService.ShowDialog(nameof(Popups.BaseModal), oParameter,null);
             }
-            return flag;
+            return freePortFound;
 
         }
 
