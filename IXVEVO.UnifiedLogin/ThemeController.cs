@@ -97,8 +97,8 @@ namespace IXVEVO.UnifiedLogin
             ResourceDictionary themeResourceDict = new ResourceDictionary();
             // Builds the URI from the theme applied last, so the dictionaries removed are the ones
             // added before.
-            string themeName = string.Format(this._themeURI, CurrentTheme);
-            themeResourceDict.Source = new Uri(themeName, UriKind.RelativeOrAbsolute);
+            string themeUri = string.Format(this._themeURI, CurrentTheme);
+            themeResourceDict.Source = new Uri(themeUri, UriKind.RelativeOrAbsolute);
 
             // Remove merged dictionaries from the application's ResourceDictionary
             foreach (var resourceDict in themeResourceDict.MergedDictionaries)

@@ -421,7 +421,7 @@ namespace IXVEVO.UnifiedLogin.OAuth
 
         public override async Task GetAvatarImageMetadata()
         {
-            HttpRequestBuilder sessionManagementUpdateUserInfoUrl = HPIDRequestBuidler(settingsManager.AvatarImageMetadataUrl);
+            HttpRequestBuilder avatarImageMetadataUrl = HPIDRequestBuidler(settingsManager.AvatarImageMetadataUrl);
             var tokenTask = AppServiceHelper.GetLoginStatus();
             var refreshTokenTask = AppServiceHelper.GetRefreshToken();
             var tasks = new[] { tokenTask, refreshTokenTask };
@@ -429,8 +429,8 @@ namespace IXVEVO.UnifiedLogin.OAuth
             var token = tokenTask.Result;
             var refreshToken = refreshTokenTask.Result;
             AuthProvider authProvider = new AuthProvider(token, "Bearer", refreshToken, false);
-            sessionManagementUpdateUserInfoUrl.AuthProvider = authProvider;
-            AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas = HttpRequestHelper.DownloadType<List<AvatarImageMetadata>>(sessionManagementUpdateUserInfoUrl, out _);
+            avatarImageMetadataUrl.AuthProvider = authProvider;
+            AvatarImageMetadataListUnifiedLogin.Instance.AvatarImageMetadatas = HttpRequestHelper.DownloadType<List<AvatarImageMetadata>>(avatarImageMetadataUrl, out _);
 
             // The CDN host is taken from the first metadata entry; a failed or empty download
             // leaves the host as it was.
@@ -466,7 +466,7 @@ namespace IXVEVO.UnifiedLogin.OAuth
         internal HttpRequestBuilder HPIDRequestBuidler(OCCCloudUrl occCloudUrl)
         {
             HttpRequestBuilder requestHelper;
-            string httpRequestSender = occCloudUrl.URL;
+            string endpoint = occCloudUrl.URL;
 
             string tenantId = "";
 
@@ -497,7 +497,7 @@ namespace IXVEVO.UnifiedLogin.OAuth
             {
                 requestHelper = new HttpRequestBuilder
                 {
-                    Endpoint = httpRequestSender,
+                    Endpoint = endpoint,
                     ContentType = "application/json"
                 };
             }
@@ -505,7 +505,7 @@ namespace IXVEVO.UnifiedLogin.OAuth
             {
                 requestHelper = new HttpRequestBuilder
                 {
-                    Endpoint = httpRequestSender,
+                    Endpoint = endpoint,
                     ContentType = "application/x-www-form-urlencoded"
                 };
             }

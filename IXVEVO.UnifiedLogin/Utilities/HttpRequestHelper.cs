@@ -131,8 +131,8 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
             //Parallelized 
             var tasks = new List<Task>();
-            var accessTokenTask = AppServiceHelper.GetRefreshToken();
-            tasks.Add(accessTokenTask);
+            var refreshTokenTask = AppServiceHelper.GetRefreshToken();
+            tasks.Add(refreshTokenTask);
 
             Task<string> clientIDTask = null;
             // The client id is fetched from the app service only once per process. After that, the
@@ -147,7 +147,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
             // built.
             Task.WhenAll(tasks).Wait();
 
-            refTok = accessTokenTask.Result;
+            refTok = refreshTokenTask.Result;
             if (clientIDTask != null)
             {
                 TokenClientID = clientIDTask.Result;
@@ -245,7 +245,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
         /// original call. The token travels in the builder's authorization header; the body is
         /// empty.
         /// </summary>
-        private static SessionMagrOAthResponse ExchangeIsenTokenWithHPBP<SessionMagrOAthResponse>(HttpRequestBuilder requestBuilder, out HttpStatusCode statusCode)
+        private static T ExchangeIsenTokenWithHPBP<T>(HttpRequestBuilder requestBuilder, out HttpStatusCode statusCode)
         {
             byte[] body = new byte[0];
             statusCode = HttpStatusCode.Unused;
@@ -266,24 +266,24 @@ namespace IXVEVO.UnifiedLogin.Utilities
                 {
 
                     bool retry = false;
-                    var response = HandleWebException<SessionMagrOAthResponse>(e, requestBuilder, out statusCode, out retry);
+                    var response = HandleWebException<T>(e, requestBuilder, out statusCode, out retry);
                     // A retry repeats the exchange with the same builder, within the limits of its
                     // RetryPolicy.
                     if (retry && requestBuilder.RetryPolicy.ShouldRetry())
                     {
-                        return ExchangeIsenTokenWithHPBP<SessionMagrOAthResponse>(requestBuilder, out statusCode);
+                        return ExchangeIsenTokenWithHPBP<T>(requestBuilder, out statusCode);
                     }
 
                     return response;
                 }
-                return HandleHttpResponse<SessionMagrOAthResponse>(requestBuilder, httpRequest, out statusCode);
+                return HandleHttpResponse<T>(requestBuilder, httpRequest, out statusCode);
             }
             catch (Exception e)
             {
                 statusCode = HttpStatusCode.Unused;
                 requestBuilder.Logger?.LogHttpExcepton(requestBuilder, e, "While processing the web response", HttpLogLevel.Error);
             }
-            return default(SessionMagrOAthResponse);
+            return default(T);
         }
 
         public static DateTime FromUnixTimestamp(Int64 unixTime)
@@ -572,18 +572,18 @@ namespace IXVEVO.UnifiedLogin.Utilities
             {
                 // A null AuthProvider throws here. The exception is logged and the request still
                 // goes out, without an Authorization header.
-                var token = validateTokenAndRenew(requestBuilder.AuthProvider.GetToken(), out accessToken, out refreshToken);
-                if (token == "success" || token == "cachedTokenNotExpired")
+                var renewResult = validateTokenAndRenew(requestBuilder.AuthProvider.GetToken(), out accessToken, out refreshToken);
+                if (renewResult == "success" || renewResult == "cachedTokenNotExpired")
                 {
                     UNIFIEDEventSource.Log.Info("Unified: Token Refresh Successful.");
                     authP = new AuthProvider(accessToken, "Bearer", refreshToken, false);
                     requestBuilder.AuthProvider = authP;
                 }
-                else if (token == "notExpired")
+                else if (renewResult == "notExpired")
                 {
                     UNIFIEDEventSource.Log.Info("Unified:SendDataToServer: Token Not Expired.");
                 }
-                else if (token == "failed")
+                else if (renewResult == "failed")
                 {
                     UNIFIEDEventSource.Log.Error("Unified:SendDataToServer: Token Refresh Failed.");
                 }
