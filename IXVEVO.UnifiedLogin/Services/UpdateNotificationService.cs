@@ -62,7 +62,7 @@ namespace IXVEVO.UnifiedLogin.Services
         /// Waits one delay before the first attempt, then keeps trying until a connection is
         /// cached. The retry flag is not read here, so this loop ends only on success.
         /// </summary>
-        public async Task Open(bool retry = true, int delay = 5000)
+        public async Task Open(bool retry = true, int delay = ConstantsUnifiedLogin.RETRY_DELAY)
         {
             int retryDelay = delay;
             await Task.Delay(retryDelay);
@@ -112,7 +112,7 @@ namespace IXVEVO.UnifiedLogin.Services
         {
             // This strategy immediately attempts to reconnect
             DisposeConnection();
-            await Open(true, 5000);
+            await Open(true, ConstantsUnifiedLogin.RETRY_DELAY);
         }
 
 

@@ -50,7 +50,7 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
             http = new HttpListener();
             _eventAggregator = eventAggregator;
-            port = 9080;
+            port = ConstantsUnifiedLogin.DEFAULT_PORT;
 
             CommonStore CS = new CommonStore();
 
@@ -494,12 +494,12 @@ namespace IXVEVO.UnifiedLogin.Utilities
 
                     // The port wraps back to 9080 after 9084. The advanced value is kept in the
                     // field port, which is later passed to SetPort.
-                    if (port < 9084)
+                    if (port < ConstantsUnifiedLogin.MAX_RETRY_PORT)
                     {
                         port++;
                     }
                     else
-                        port = 9080;
+                        port = ConstantsUnifiedLogin.DEFAULT_PORT;
                 }
             }
         }
