@@ -264,7 +264,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             // is not stacked on top of the avatar picker.
             if (!res.sessionMgrResult)
             {
-                System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+                System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     //Close the modal and show the error box
                     _eventAggregator.GetEvent<CloseAvatarModalUnified>().Publish();
@@ -272,7 +272,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     p.Add("ViewEnum", CommonModalViewEnum.ErrorModal);
                     p.Add("ErrorMessage", Properties.Resources.Avatar_User_Update_Fail);
                     _dialogService.ShowDialog("BaseModal", p, null);
-                }));
+                });
             }
             else
             {
@@ -294,10 +294,10 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 });
             }
             //either way, hide the spinner.
-            System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 ShowSaveSpinner(false);
-            }));
+            });
         }
 
         private void HandleCloseAvatarModal()
