@@ -11,7 +11,6 @@ using Prism.Mvvm;
 using System.Windows.Media.Imaging;
 using System.IO;
 using IXVEVO.UnifiedLogin.OAuth;
-using ResultTokenClass = IXVEVO.UnifiedLogin.OAuth.SetUserInfoResponse;
 
 namespace IXVEVO.UnifiedLogin.ViewModels
 {
@@ -258,7 +257,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             // Only the profile fields read back from the account are carried over. The other
             // fields are left empty, and the avatar id and name come from the current selection.
             AccountInfo updateAccountInfo = new AccountInfo("", "", "", accountInfo.UserName, accountInfo.FirstName, accountInfo.LastName, accountInfo.GamerHandle, "", avatarId, SelectedAvatarName, "");
-            ResultTokenClass res = await AccountInfoHelper.SetAccountInfo(updateAccountInfo);
+            SetUserInfoResponse res = await AccountInfoHelper.SetAccountInfo(updateAccountInfo);
 
             // On failure the modal closes first and the error dialog opens after it, so the error
             // is not stacked on top of the avatar picker.
