@@ -131,8 +131,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 if (_isLoggedIn)
                 {
                     accountInfo = await AppServiceHelper.GetAccountInfo();
-                    var userName = await SetProfileIconTooltipDisplay(accountInfo);
-                    UserName = userName;
+                    UserName = await SetProfileIconTooltipDisplay(accountInfo);
                 }
                 UNIFIEDEventSource.Log.Info(string.Format("AppService update. Account profile updated. loggedin: {0}", _isLoggedIn));
                 ToggleView(accountInfo);
