@@ -1,3 +1,4 @@
+using IXVEVO.UnifiedLogin.Constants;
 using IXVEVO.UnifiedLogin.DialogAware;
 using IXVEVO.UnifiedLogin.Events.Internal;
 using IXVEVO.UnifiedLogin.Utilities;
@@ -117,11 +118,11 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             {
                 case CommonModalViewEnum.ErrorModal:
                     CloseVisibility = Visibility.Hidden;
-                    DefaultHeight = 550;
-                    DefaultWidth = 448;
-                    // 32 matches CloseIconRowHeight: the content area leaves room for the close
+                    DefaultHeight = CommonModalConstants.ErrorModalHeight;
+                    DefaultWidth = CommonModalConstants.ErrorModalWidth;
+                    // CloseIconRowHeight (32): the content area leaves room for the close
                     // icon row. The sign-out modal uses its full height instead.
-                    BaseModalViewHeight = DefaultHeight - 32;
+                    BaseModalViewHeight = DefaultHeight - CloseIconRowHeight;
                     NavigationParameters errorParameters = new NavigationParameters();
                     var message = parameters.GetValue<string>("ErrorMessage");
                     errorParameters.Add("message", message);
@@ -129,8 +130,8 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     break;
                 case CommonModalViewEnum.SignOutModal:
                     CloseVisibility = Visibility.Hidden;
-                    DefaultHeight = 288;
-                    DefaultWidth = 488;
+                    DefaultHeight = CommonModalConstants.SignOutModalHeight;
+                    DefaultWidth = CommonModalConstants.SignOutModalWidth;
                     BaseModalViewHeight = DefaultHeight;
                     NavigationParameters signOutParameters = new NavigationParameters();
                     _regionManager.RequestNavigate("BaseModalRegion", "SignOutModal", signOutParameters);
@@ -139,7 +140,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     CloseVisibility = Visibility.Hidden;
                     DefaultHeight = 550;
                     DefaultWidth = 448;
-                    BaseModalViewHeight = DefaultHeight - 32;
+                    BaseModalViewHeight = DefaultHeight - CloseIconRowHeight;
                     NavigationParameters unavailableNetworkParameters = new NavigationParameters();
                     var unavailableNetworkMessage = parameters.GetValue<string>("ErrorMessage");
                     unavailableNetworkParameters.Add("message", unavailableNetworkMessage);
@@ -149,7 +150,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                     CloseVisibility = Visibility.Visible;
                     DefaultHeight = 1000;
                     DefaultWidth = 272;
-                    BaseModalViewHeight = DefaultHeight - 32;
+                    BaseModalViewHeight = DefaultHeight - CloseIconRowHeight;
                     _regionManager.RequestNavigate("BaseModalRegion", "FriendsWidgetBase");
                     break;
                 default:
