@@ -313,17 +313,17 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 			{
 				switch (sessionErrorResponse.ErrorCode)
 				{
-					case "10002":
+					case Constants.Constants.GamerHandleMexLengthErrorCode:
 						showGTErrorMessage = true;
 						GTErrorMessage = Resources.ErrorMessage_Max_Length;
 						_store.AnalyticsTrackEvent.AccountInfoUpdate(sessionErrorResponse.Message).ConfigureAwait(false);
 						break;
-					case "10001":
+					case Constants.Constants.GamerHandleInvalidWordsErrorCode:
 						showGTErrorMessage = true;
 						GTErrorMessage = Resources.ErrorMessage_GamerHandle_Not_Allowed;
 						_store.AnalyticsTrackEvent.AccountInfoUpdate(sessionErrorResponse.Message).ConfigureAwait(false);
 						break;
-					case "10003":
+					case Constants.Constants.GamerHandleNotUniqueErrorCode:
 						showGTErrorMessage = true;
 						GTErrorMessage = Resources.ErrorMessage_GamerHandle_In_Use + " " + Resources.ErrorMessage_Try_Another;
 						_store.AnalyticsTrackEvent.AccountInfoUpdate(sessionErrorResponse.Message).ConfigureAwait(false);
