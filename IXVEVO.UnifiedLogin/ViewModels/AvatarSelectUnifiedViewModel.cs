@@ -425,7 +425,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         }
         private void BuildImagesAndFilterCollections()
         {
-            var FilterName = new ObservableCollection<FilterName>();
+            var Filters = new ObservableCollection<FilterName>();
             var AvatarImagesTemp = new ObservableCollection<AvatarImage>();
             Dictionary<string, int> CountByFilter = new Dictionary<string, int>();
 
@@ -467,7 +467,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             //sort by category
             var AvatarImagesSorted = new ObservableCollection<AvatarImage>(AvatarImagesTemp.OrderBy(i => i.Category));
 
-            var FilterCategoryView = 0;
+            var FilterTabIndex = 0;
             // The filter label carries the count, for example "Nature (5)". Counting uses the raw
             // category key, while the label and Category use the converted name, so images and
             // filters match on the converted text.
@@ -475,12 +475,12 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             {
                 var CategoryString = AvatarFilterNameConverter.Convert(entry.Key);
                 var CategoryTitle = string.Format("{0} ({1})", CategoryString, entry.Value);
-                FilterName.Add(new FilterName(CategoryTitle, CategoryString, FilterCategoryView++, this));
+                Filters.Add(new FilterName(CategoryTitle, CategoryString, FilterTabIndex++, this));
             }
 
             // The filters are sorted by label, so TabIndex keeps dictionary order and need not
             // follow the on-screen order.
-            var FiltersSorted = new ObservableCollection<FilterName>(FilterName.OrderBy(i => i.Name));
+            var FiltersSorted = new ObservableCollection<FilterName>(Filters.OrderBy(i => i.Name));
 
             AvatarImagesCollection = AvatarImagesSorted;
             FiltersCollection = FiltersSorted;
@@ -582,10 +582,10 @@ namespace IXVEVO.UnifiedLogin.ViewModels
 
         public void HandleImageSelection(object imageFileName)
         {
-            // TempIndex is the position of the saved avatar and is -1 when there is none. It is
+            // OriginalImageIndex is the position of the saved avatar and is -1 when there is none. It is
             // only used as an index when _originalProfileImage is set, which happens only for a
             // saved name that is in the list.
-            int TempIndex = AvatarImagesCollection.IndexOf(AvatarImagesCollection.Where(x => x.FileName == _originalProfileImage).FirstOrDefault());
+            int OriginalImageIndex = AvatarImagesCollection.IndexOf(AvatarImagesCollection.Where(x => x.FileName == _originalProfileImage).FirstOrDefault());
             int NewImageIndex = AvatarImagesCollection.IndexOf(AvatarImagesCollection.Where(x => x.FileName == (string)imageFileName).FirstOrDefault());
 
             // Toggle changes
@@ -594,8 +594,8 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 if (_originalProfileImage != null)
                 {
                     AvatarImagesCollection[_currentImageSelection].Selected = false;
-                    AvatarImagesCollection[TempIndex].Selected = true;
-                    _currentImageSelection = TempIndex;
+                    AvatarImagesCollection[OriginalImageIndex].Selected = true;
+                    _currentImageSelection = OriginalImageIndex;
                     _eventAggregator.GetEvent<ChooseAvatarChangeSaveEnabledEventUnified>().Publish(false);
                     _eventAggregator.GetEvent<SelectedAvatarImageChangedEventUnified>().Publish(_originalProfileImage);
                 }
@@ -621,7 +621,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
                 // stored one again disables it.
                 if (_originalProfileImage != null) //if you previously had an avatar - if it's a different image -> will set the Save button to enabled
                 {
-                    if (TempIndex != NewImageIndex)
+                    if (OriginalImageIndex != NewImageIndex)
                     {
                         _eventAggregator.GetEvent<ChooseAvatarChangeSaveEnabledEventUnified>().Publish(true);
                     }
