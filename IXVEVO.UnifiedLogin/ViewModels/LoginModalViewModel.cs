@@ -57,11 +57,11 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             SignInLaterBtn = Resources.LoginSignInLaterBtn;
             OrText = Resources.LoginOr.ToUpper();
             var isWechatEnabled = store.IsWeChatEnabled;
-            var cCode = store.CountryCode;
+            var countryCode = store.CountryCode;
             IsTabbable = true;
             // Only the exact lowercase "cn" selects this branch; there third-party buttons are
             // hidden and WeChat depends on the store flag.
-            if (cCode == "cn")
+            if (countryCode == "cn")
             {
                 ThirdPartyLogin = Visibility.Collapsed;
                 if (isWechatEnabled)
