@@ -155,9 +155,9 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             this.store.IsFirstTimeUser = false;
             this._isErrorModelShown = false;
             
-            DialogParameters d = new DialogParameters();
-            DialogResult e = new DialogResult(ButtonResult.None, d);
-            RequestClose?.Invoke(e);
+            DialogParameters dialogParameters = new DialogParameters();
+            DialogResult dialogResult = new DialogResult(ButtonResult.None, dialogParameters);
+            RequestClose?.Invoke(dialogResult);
             
             // Restores the close button in case HideModalCloseButton had hidden it for this
             // session.
