@@ -103,7 +103,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
             CloseDelayCancellationToken = new CancellationTokenSource();
             Task.Run(() =>
             {
-                this.HandleLoaded();
+                this.StartCloseDelay();
             });
 
         }
@@ -118,7 +118,7 @@ namespace IXVEVO.UnifiedLogin.ViewModels
         /// <summary>
         /// The continuation runs only when the delay finished; a cancelled timer closes nothing.
         /// </summary>
-        private void HandleLoaded()
+        private void StartCloseDelay()
         {
             Task.Delay(3000, CloseDelayCancellationToken.Token).ContinueWith((t) =>
             {
