@@ -9,7 +9,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Tests
 {
     /// <summary>
-    /// The 007 library against a loopback collect listener that the stand-in's setting points at.
+    /// The analytics SDK against a loopback collect listener that the stand-in's setting points at.
     /// </summary>
     [TestClass]
     public class AnalyticsTests

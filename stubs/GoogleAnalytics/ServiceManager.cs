@@ -1,4 +1,4 @@
-// Stands in for the Google Analytics SDK for Windows; written from the callers in 007 (src/Internal).
+// Stands in for the Google Analytics SDK for Windows; written from the callers in the analytics SDK (Internal/).
 namespace GoogleAnalytics
 {
     using System;
@@ -195,7 +195,7 @@ namespace GoogleAnalytics
     }
 
     /// <summary>
-    /// Named by a handler in 007 that nothing subscribes; no event carries it.
+    /// Named by a handler in the analytics SDK that nothing subscribes; no event carries it.
     /// </summary>
     public sealed class HitSentEventArgs : EventArgs
     {

@@ -1,4 +1,4 @@
-// Stands in for the Google Analytics SDK for Windows; written from the callers in 007 (src/Internal).
+// Stands in for the Google Analytics SDK for Windows; written from the callers in the analytics SDK (Internal/).
 namespace GoogleAnalytics
 {
     using System.Collections.Generic;

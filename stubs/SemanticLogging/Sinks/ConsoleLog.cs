@@ -1,4 +1,4 @@
-// Stands in for the Enterprise Library Semantic Logging Application Block; written from the callers in 003 and 006.
+// Stands in for the Enterprise Library Semantic Logging Application Block; written from the callers in the analytics library and the unified login.
 namespace Microsoft.Practices.EnterpriseLibrary.SemanticLogging.Sinks
 {
     using System;
