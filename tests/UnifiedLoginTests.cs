@@ -270,10 +270,7 @@ namespace Tests
             Assert.AreEqual("", AvatarFilterNameConverter.Convert("Unknown"));
         }
     }
-}
 
-namespace Tests
-{
     [TestClass]
     public class UnifiedLoginSlipTests
     {
