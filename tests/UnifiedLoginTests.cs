@@ -272,7 +272,7 @@ namespace Tests
     }
 
     [TestClass]
-    public class UnifiedLoginSlipTests
+    public class UnifiedLoginServiceTests
     {
         [TestMethod]
         public async Task AvatarDownloadWaitsForSlowServer()
