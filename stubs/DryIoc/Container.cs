@@ -10,8 +10,6 @@ namespace DryIoc
 {
     public interface IContainer
     {
-        Rules Rules { get; }
-
         /// <summary>
         /// Each resolve of the service builds a new implementation object.
         /// </summary>
